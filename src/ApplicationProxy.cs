@@ -66,6 +66,48 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         }
 
         /// <summary>
+        /// Created by the host for a new block; the proxy owns its hook.
+        /// </summary>
+        public ApplicationProxy(IApplication application)
+        {
+            mApplication = application;
+            HexView = application.Options.HexadecimalNumberDisplay;
+            mConfiguration = new ComponentConfiguration();
+            mSerializedFilters = new List<IConfiguredFilter>();
+            Initialize();
+        }
+
+        /// <summary>
+        /// Restores the block from the keys written in GetObjectData.
+        /// </summary>
+        protected ApplicationProxy(SerializationInfo info, StreamingContext context)
+        {
+            mApplication = (IApplication)info.GetValue("Application", typeof(IApplication));
+            HexView = info.GetBoolean("HexView");
+            mConfiguration = (ComponentConfiguration)info.GetValue("Configuration", typeof(ComponentConfiguration));
+            mSerializedFilters = new List<IConfiguredFilter>();
+            int count = info.GetInt32("FiltersCount");
+            for (int i = 0; i < count; i++)
+            {
+                mSerializedFilters.Add((IConfiguredFilter)info.GetValue("Filter_" + i, typeof(IConfiguredFilter)));
+            }
+            Initialize();
+        }
+
+        /// <summary>
+        /// The component has to exist before the configuration reaches the hook and the filters
+        /// are bound to the model.
+        /// </summary>
+        private void Initialize()
+        {
+            mHook = new LINFilterBlockHook();
+            mFilterBlockComponent = new FilterBlockComponent(this);
+            mConfiguration.Activate();
+            mFilterBlockComponent.Model.LoadSerializedFilters();
+            InitializeEventHandlers();
+        }
+
+        /// <summary>
         /// Finalizer path passes false, so handlers, component and hook are only released through
         /// an explicit Dispose.
         /// </summary>

@@ -130,7 +130,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             Color foreColor = GetForeColor(true, state);
 
             // draw cell content
-            if (e.Column.FieldName == "Name" && frameFilter.FrameType != LINFrameType.LF_Type_Unconditional)
+            if (e.Column.FieldName == "Name" && frameFilter.FrameType != FrameType.Unconditional)
             {
                 Point jointPoint = e.Bounds.Location;
 

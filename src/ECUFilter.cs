@@ -460,7 +460,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 
             // Moving to Pass removes the Rx events; the Tx events are added back only when the
             // previous direction was Rx, because only then were they removed.
-            if (filterDirectionObj.DirectionType == DirectionType.Pass)
+            if (filterDirectionObj.DirectionType == DirectionType.Tx)
             {
                 foreach (IConfiguredEvent e in mConfiguredRxFramesList)
                 {
@@ -490,7 +490,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                         mModel.GetLFBAppInterface().Hook.EventConfigurationChecker.RemoveConfiguredEvent(e);
                     }
                 }
-                if (mLastTRXDirection.DirectionType == DirectionType.Pass)
+                if (mLastTRXDirection.DirectionType == DirectionType.Tx)
                 {
                     foreach (IConfiguredEvent e in mConfiguredRxFramesList)
                     {
@@ -501,7 +501,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 
             // Back to Uknown both lists must be registered, so only the list that the previous
             // direction had removed is added again.
-            if (filterDirectionObj.DirectionType == DirectionType.Uknown && mLastTRXDirection.DirectionType == DirectionType.Pass)
+            if (filterDirectionObj.DirectionType == DirectionType.Uknown && mLastTRXDirection.DirectionType == DirectionType.Tx)
             {
                 foreach (IConfiguredEvent e in mConfiguredRxFramesList)
                 {
@@ -564,7 +564,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                 }
             }
 
-            if (filterDirectionObj.DirectionType == DirectionType.Pass)
+            if (filterDirectionObj.DirectionType == DirectionType.Tx)
             {
                 foreach (IConfiguredLINFrame e in mConfiguredTxFramesList)
                 {
@@ -1109,7 +1109,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             VDirection filterDirectionObj = new VDirection(this.Direction);
             // Pass and Uknown add Tx events and Rx and Uknown add Rx events, so Pass keeps only
             // the sent frames, Rx only the received ones, and Uknown both.
-            if (filterDirectionObj.DirectionType == DirectionType.Pass || filterDirectionObj.DirectionType == DirectionType.Uknown)
+            if (filterDirectionObj.DirectionType == DirectionType.Tx || filterDirectionObj.DirectionType == DirectionType.Uknown)
             {
                 foreach (IConfiguredEvent e in mConfiguredTxFramesList)
                 {
@@ -1152,7 +1152,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 
             // Mirrors Enable: removes the same set of events that Enable added for the current
             // direction, again skipping overridden frames.
-            if (filterDirectionObj.DirectionType == DirectionType.Pass || filterDirectionObj.DirectionType == DirectionType.Uknown)
+            if (filterDirectionObj.DirectionType == DirectionType.Tx || filterDirectionObj.DirectionType == DirectionType.Uknown)
             {
 
                 foreach (IConfiguredEvent e in mConfiguredTxFramesList)

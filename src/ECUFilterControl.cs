@@ -148,7 +148,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                 commands.Add(mCmdDeleteSelected);
                 return true;
             }
-            else if (menuGroup == CommandMenuGroup.GroupIndex)
+            else if (menuGroup == CommandMenuGroup.View)
             {
                 commands.Add(MenuCommands.Separator);
                 commands.Add(new CmdGroupNone(this));

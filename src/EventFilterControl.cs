@@ -129,7 +129,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                 foreach ( Object obj in mBindingSourceEvents.List )
                 {
                     LINEventFilter eventFilter = obj as LINEventFilter;
-                    if ( mFilterBlockComponent.ApplicationInterface.ComponentConfiguration.FilterMode == FilterMode.Pass )
+                    if ( mFilterBlockComponent.ApplicationInterface.ComponentConfiguration.FilterMode == OperationMode.PassFilter )
                     {
                         // In pass mode ignored filters also let events through, so they are listed
                         // together with enabled ones; in the other mode only enabled filters are

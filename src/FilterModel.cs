@@ -130,7 +130,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         internal void CreateStaticEventFilters()
         {
             //one filter for all online event types are necessary
-            int typeCnt = 8;
+            int typeCnt = (int)eLINEventFilterType.TypeCount;
             // The index is the numeric eLINEventFilterType value. Types outside 0..7 are ignored
             // rather than causing an index error.
             bool[] hasTypes = new bool[typeCnt];
@@ -361,13 +361,13 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         #region Filter management
 
         /// <summary>
-        /// Maps the flag to an on/off state using the filter mode. In exclude mode, Ignored and
-        /// Enabled become on, so the blocking filter is active. In include mode, only Enabled
+        /// Maps the flag to an on/off state using the filter mode. In pass mode, Ignored and
+        /// Enabled become on, so ignored events pass as well. In block mode, only Enabled
         /// becomes on.
         /// </summary>
         internal void EnableFilter(IConfiguredFilter filter, ActivationFlag enable)
         {
-            if (mFilterBlockComponent.ComponentConfiguration.FilterMode == FilterMode.ExcludeFilter)
+            if (mFilterBlockComponent.ComponentConfiguration.FilterMode == OperationMode.PassFilter)
             {
                 if (enable == ActivationFlag.Ignored || enable == ActivationFlag.Enabled)
                 {

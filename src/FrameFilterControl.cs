@@ -139,7 +139,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
           commands.Add(this.mCmdPaste);
           commands.Add(this.mCmdDeleteSelected);
           return true;
-        case CommandMenuGroup.Layout:
+        case CommandMenuGroup.View:
           commands.Add(MenuCommands.Separator);
           commands.Add(new CmdGroupNone(this));
           commands.Add(new CmdGroupChannel(this));

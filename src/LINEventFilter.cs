@@ -8,48 +8,6 @@ using Vector.CANalyzer.Serialization;
 
 namespace Vector.CANalyzer.LIN.FilterBlock
 {
-    /// Filter Event Types
-    /// <summary>
-    /// Enum for Filter Event Types
-    /// </summary>
-    enum eLINEventFilterType
-    {
-        /// Receive Errors
-        /// <summary>
-        /// Filter for ReceiveError Events
-        /// </summary>
-        ReceiveError = eLINConfiguredEventType.lceReceiveError,
-        /// <summary>
-        /// Filter for Sync Break Errors
-        /// </summary>
-        SyncError = eLINConfiguredEventType.lceSyncError,
-        /// <summary>
-        /// Filter for Dominant Signals 
-        /// </summary>
-        LongDominantSignal = eLINConfiguredEventType.lceLongDominantSignal,
-        /// <summary>
-        /// Filter for Spikes 
-        /// </summary>
-        SpikeEvent = eLINConfiguredEventType.lceSpikeEvent,
-
-        /// Status Changed
-        /// <summary>
-        /// Filter for Wake Up Events
-        /// </summary>
-        WakeUpSignal = eLINConfiguredEventType.lceWakeUpSignal,
-        /// <summary>
-        /// Filter for GoToSleep Events
-        /// </summary>
-        SleepCommand = eLINConfiguredEventType.lceSleepCommand,
-        /// <summary>
-        /// Filter for Schedule Changes Events
-        /// </summary>
-        ChangeScheduleTable = eLINConfiguredEventType.lceSheduleChange,
-        /// <summary>
-        /// Filter for Bus Disturbance Events
-        /// </summary>
-        DisturbanceEvent = eLINConfiguredEventType.lceDisturbanceEvent,
-    };
     /// <summary>
     /// Implementation of LIN error event filter
     /// </summary>

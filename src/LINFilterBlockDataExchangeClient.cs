@@ -70,7 +70,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 		public void ProcessSignalInfo(ISignalInfo signalInfo, object controlData, IntPtr dataValues) { }
 
 		/// <summary>
-		/// Adds all LIN message and script Symbolinfo into the mDropedSymbols
+		/// Adds all LIN message, node and script Symbolinfo into the mDropedSymbols
 		/// </summary>
 		/// <param name="symbolicData"></param>
 		/// <param name="controlData"></param>
@@ -82,9 +82,10 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 			if (symbolicData == null)
 				return;
 
-			// Only LIN message and script symbol items are kept; items of other buses or kinds are
-			// ignored. Duplicates are added again, not merged.
+			// Only LIN message, node and script symbol items are kept; items of other buses or kinds
+			// are ignored. Duplicates are added again, not merged.
 			if ((symbolicData.BusType == BusType.bsLIN && symbolicData.ItemType == SymbolItemType.sitMsgAPI)||
+				(symbolicData.BusType == BusType.bsLIN && symbolicData.ItemType == SymbolItemType.Node)||
 				(symbolicData.BusType == BusType.bsLIN && symbolicData.ItemType == SymbolItemType.sitScriptSymInfo))
 			{
 				mDropedSymbols.Add(symbolicData);

@@ -120,7 +120,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             mToolStrip.Items.Insert(3, mFilterTypeToolStripComboBox);
             // Index 0 is always Pass and 1 is always Block, matching the insert order above; the
             // handler at 345 relies on the same mapping.
-            mFilterTypeToolStripComboBox.ComboBoxExControl.SelectedIndex = mFilterBlockComponent.ComponentConfiguration.FilterMode == OperationMode.Pass ? 0 : 1;
+            mFilterTypeToolStripComboBox.ComboBoxExControl.SelectedIndex = mFilterBlockComponent.ComponentConfiguration.FilterMode == OperationMode.PassFilter ? 0 : 1;
 
             mTabControl.SelectedIndex = mFilterBlockComponent.ComponentConfiguration.VisibleTab;
 
@@ -390,7 +390,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         /// </summary>
         private void mToolStripComboBoxFilterType_SelectedIndexChanged(object sender, EventArgs e)
         {
-            mFilterBlockComponent.ComponentConfiguration.FilterMode = mFilterTypeToolStripComboBox.ComboBoxExControl.SelectedIndex == 0 ? OperationMode.Pass : OperationMode.Block;
+            mFilterBlockComponent.ComponentConfiguration.FilterMode = mFilterTypeToolStripComboBox.ComboBoxExControl.SelectedIndex == 0 ? OperationMode.PassFilter : OperationMode.BlockFilter;
         }
 
         private void mToolStripDropDownButtonEdit_DropDownOpening(object sender, EventArgs e)

@@ -134,7 +134,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 
             // The label shows the mode at registration time; later mode changes arrive through
             // componentConfiguration_OnFilterSettingsChanged.
-            this.mText = ApplicationInterface.Configuration.FilterMode == OperationMode.modePass ?
+            this.mText = ApplicationInterface.Configuration.FilterMode == OperationMode.PassFilter ?
                     LFBStrings.TEXT_OVERVIEW_ITEMS_PASSED : LFBStrings.TEXT_OVERVIEW_ITEMS_BLOCKED;
             this.label1.Text = this.mText;
         }
@@ -203,7 +203,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         /// </summary>
         private void componentConfiguration_OnFilterSettingsChanged(object sender, OperationMode mode)
         {
-            this.mText = mode == OperationMode.modePass ?
+            this.mText = mode == OperationMode.PassFilter ?
                     LFBStrings.TEXT_OVERVIEW_ITEMS_PASSED : LFBStrings.TEXT_OVERVIEW_ITEMS_BLOCKED;
             this.label1.Text = this.mText;
             // The grid is refreshed as well as the label, so every row re-reads its overview text

@@ -68,13 +68,14 @@ namespace Vector.CANalyzer.LIN.FilterBlock.Controls
         {
             ea.DrawBackground();
             ea.DrawFocusRectangle();
+            // Windows Forms passes an index of -1 when there is no item to draw.
+            if (ea.Index < 0)
+                return;
 
             ComboBoxExItem item;
             Rectangle r = ea.Bounds;
             using (SolidBrush brush = new SolidBrush(ea.ForeColor))
             {
-                // Throws for an index of -1, which Windows Forms passes when there is no item to
-                // draw.
                 item = (ComboBoxExItem)Items[ea.Index];
                 if (item.Icon != null)
                 {
