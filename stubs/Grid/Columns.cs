@@ -38,17 +38,17 @@ public class GridColumn : Component
     internal GridView View;
 
     public string Name { get; set; } = "";
-    public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
-    public AppearanceObject AppearanceCell { get; } = new AppearanceObject();
-    public FormatInfo DisplayFormat { get; } = new FormatInfo();
+    public OptionsColumn OptionsColumn { get; } = new();
+    public AppearanceObject AppearanceCell { get; } = new();
+    public FormatInfo DisplayFormat { get; } = new();
     public ShowButtonModeEnum ShowButtonMode { get; set; }
     public ColumnSortMode SortMode { get; set; }
     public ColumnSortOrder SortOrder { get; set; } = ColumnSortOrder.Ascending;
 
-    public string FieldName { get => mFieldName; set { mFieldName = value ?? ""; Changed(true); } }
-    public string Caption { get => mCaption; set { mCaption = value; Changed(true); } }
-    public int Width { get => mWidth; set { mWidth = value; Changed(true); } }
-    public RepositoryItem ColumnEdit { get => mColumnEdit; set { mColumnEdit = value; Changed(false); } }
+    public string FieldName { get => mFieldName; set { mFieldName = value ?? ""; Changed(); } }
+    public string Caption { get => mCaption; set { mCaption = value; Changed(); } }
+    public int Width { get => mWidth; set { mWidth = value; Changed(); } }
+    public RepositoryItem ColumnEdit { get => mColumnEdit; set { mColumnEdit = value; Changed(); } }
 
     public bool Visible
     {
@@ -57,7 +57,7 @@ public class GridColumn : Component
         {
             mVisible = value;
             if (!value) mVisibleIndex = -1;
-            Changed(true);
+            Changed();
         }
     }
 
@@ -68,7 +68,7 @@ public class GridColumn : Component
         {
             mVisibleIndex = value;
             mVisible = value >= 0;
-            Changed(true);
+            Changed();
         }
     }
 
@@ -84,7 +84,7 @@ public class GridColumn : Component
     }
 
     internal void SetGroupIndexCore(int index) => mGroupIndex = index;
-    private void Changed(bool layout) => View?.OnColumnChanged(layout);
+    private void Changed() => View?.OnLayoutChanged();
 
     public override string ToString() => string.IsNullOrEmpty(mCaption) ? mFieldName : mCaption;
 }
@@ -110,17 +110,17 @@ public class GridColumnCollection : CollectionBase
     protected override void OnInsertComplete(int index, object value)
     {
         ((GridColumn)value).View = mView;
-        mView.OnColumnChanged(true);
+        mView.OnLayoutChanged();
     }
 
     protected override void OnRemoveComplete(int index, object value)
     {
         ((GridColumn)value).View = null;
-        mView.OnColumnChanged(true);
+        mView.OnLayoutChanged();
     }
 
     protected override void OnClear() { foreach (GridColumn c in List) c.View = null; }
-    protected override void OnClearComplete() { mView.OnColumnChanged(true); }
+    protected override void OnClearComplete() => mView.OnLayoutChanged();
 }
 
 public class GridColumnSortInfo

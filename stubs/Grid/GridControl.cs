@@ -37,8 +37,8 @@ public class GridControl : Control, ISupportInitialize
     /// <summary>The DataGridView that shows the rows; tests may drive it as a user would.</summary>
     public DataGridView Grid => mGrid;
 
-    public RangeCollection<RepositoryItem> RepositoryItems { get; } = new RangeCollection<RepositoryItem>();
-    public RangeCollection<BaseView> ViewCollection { get; } = new RangeCollection<BaseView>();
+    public RangeCollection<RepositoryItem> RepositoryItems { get; } = new();
+    public RangeCollection<BaseView> ViewCollection { get; } = new();
     public ToolTipController ToolTipController { get; set; }
     public BaseView FocusedView => mMainView;
     internal bool Initializing => mInit > 0;

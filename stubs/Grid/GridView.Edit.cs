@@ -24,9 +24,9 @@ public partial class GridView
 {
     private static readonly Color SelectedBack = Color.FromArgb(204, 232, 255);
     private static readonly Color InactiveSelectedBack = Color.FromArgb(228, 228, 228);
-    private readonly RepositoryItemTextEdit mDefaultText = new RepositoryItemTextEdit();
-    private readonly RepositoryItemCheckEdit mDefaultCheck = new RepositoryItemCheckEdit();
-    private readonly List<Control> mDead = new List<Control>();
+    private readonly RepositoryItemTextEdit mDefaultText = new();
+    private readonly RepositoryItemCheckEdit mDefaultCheck = new();
+    private readonly List<Control> mDead = new();
     private Control mEditor;
     private RepositoryItem mEditItem;
     private GridColumn mEditColumn;
@@ -37,7 +37,6 @@ public partial class GridView
 
     /// <summary>The control of the open cell editor (TextEdit, ButtonEdit, ComboBox, CheckBox or LinkLabel), or null.</summary>
     public Control ActiveEditor => mEditor;
-    public bool IsEditing => mEditor != null;
 
     /// <summary>The error shown for the value that the open editor could not post, or null.</summary>
     public string EditorErrorText { get; private set; }
@@ -47,7 +46,7 @@ public partial class GridView
 
     private RepositoryItem ChooseEditor(int h, GridColumn column, object value, bool forEditing)
     {
-        var e = new CustomRowCellEditEventArgs { RowHandle = h, Column = column, CellValue = value, RepositoryItem = column.ColumnEdit };
+        var e = new CustomRowCellEditEventArgs { RowHandle = h, Column = column, RepositoryItem = column.ColumnEdit };
         CustomRowCellEdit?.Invoke(this, e);
         if (forEditing) CustomRowCellEditForEditing?.Invoke(this, e);
         return e.RepositoryItem ?? (value is bool ? (RepositoryItem)mDefaultCheck : mDefaultText);
@@ -254,8 +253,6 @@ public partial class GridView
         foreach (Control c in dead) c.Dispose();
     }
 
-    #region Painting
-
     private GridRowCellState CellState(int h, GridColumn column)
     {
         GridRowCellState s = GridRowCellState.Default;
@@ -282,7 +279,7 @@ public partial class GridView
             Font = cell.Font ?? Dgv.Font,
         };
         appearance.TextOptions.HAlignment = cell.TextOptions.HAlignment;
-        RowCellStyle?.Invoke(this, new RowCellStyleEventArgs { RowHandle = h, Column = column, State = state, Appearance = appearance });
+        RowCellStyle?.Invoke(this, new RowCellStyleEventArgs { RowHandle = h, Column = column, Appearance = appearance });
 
         using (var back = new SolidBrush(rowBack)) e.Graphics.FillRectangle(back, e.CellBounds);
         e.Paint(e.ClipBounds, DataGridViewPaintParts.Border);
@@ -332,5 +329,4 @@ public partial class GridView
         TextRenderer.DrawText(g, a.DisplayText, a.Appearance.Font, text, disabled ? SystemColors.GrayText : a.Appearance.ForeColor, flags);
     }
 
-    #endregion
 }

@@ -27,7 +27,6 @@ public class CustomRowCellEditEventArgs : EventArgs
 {
     public int RowHandle { get; internal set; }
     public GridColumn Column { get; internal set; }
-    public object CellValue { get; internal set; }
     public RepositoryItem RepositoryItem { get; set; }
 }
 
@@ -35,7 +34,6 @@ public class RowCellStyleEventArgs : EventArgs
 {
     public int RowHandle { get; internal set; }
     public GridColumn Column { get; internal set; }
-    public GridRowCellState State { get; internal set; }
     public AppearanceObject Appearance { get; internal set; }
 }
 
@@ -88,10 +86,10 @@ public class GridOptionsView
 
 public class GridViewAppearances
 {
-    public AppearanceObject EvenRow { get; } = new AppearanceObject();
-    public AppearanceObject HideSelectionRow { get; } = new AppearanceObject();
-    public AppearanceObject HorzLine { get; } = new AppearanceObject();
-    public AppearanceObject VertLine { get; } = new AppearanceObject();
+    public AppearanceObject EvenRow { get; } = new();
+    public AppearanceObject HideSelectionRow { get; } = new();
+    public AppearanceObject HorzLine { get; } = new();
+    public AppearanceObject VertLine { get; } = new();
 }
 
 /// <summary>
@@ -104,11 +102,11 @@ public partial class GridView : BaseView
     private const int Invalid = int.MinValue; // GridControl.InvalidRowHandle
 
     private GridControl mGrid;
-    private List<int> mOrder = new List<int>();        // handle -> data source index
-    private List<object> mRows = new List<object>();   // handle -> row object, as last read
-    private readonly List<GridColumn> mShown = new List<GridColumn>(); // DataGridView column -> column
-    private readonly SortedSet<int> mSelected = new SortedSet<int>();
-    private readonly HashSet<GridColumn> mMultiEdit = new HashSet<GridColumn>();
+    private List<int> mOrder = new();        // handle -> data source index
+    private List<object> mRows = new();   // handle -> row object, as last read
+    private readonly List<GridColumn> mShown = new(); // DataGridView column -> column
+    private readonly SortedSet<int> mSelected = new();
+    private readonly HashSet<GridColumn> mMultiEdit = new();
     private int mFocused = Invalid, mAnchor = Invalid, mDownRow = Invalid, mInit, mGroupCount;
     private GridColumn mFocusedColumn, mDownColumn;
     private bool mSync;
@@ -120,13 +118,13 @@ public partial class GridView : BaseView
     }
 
     public GridColumnCollection Columns { get; }
-    public RangeCollection<GridColumnSortInfo> SortInfo { get; } = new RangeCollection<GridColumnSortInfo>();
-    public GridOptionsBehavior OptionsBehavior { get; } = new GridOptionsBehavior();
-    public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
-    public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
-    public GridOptionsSelection OptionsSelection { get; } = new GridOptionsSelection();
-    public GridOptionsView OptionsView { get; } = new GridOptionsView();
-    public GridViewAppearances Appearance { get; } = new GridViewAppearances();
+    public RangeCollection<GridColumnSortInfo> SortInfo { get; } = new();
+    public GridOptionsBehavior OptionsBehavior { get; } = new();
+    public GridOptionsCustomization OptionsCustomization { get; } = new();
+    public GridOptionsMenu OptionsMenu { get; } = new();
+    public GridOptionsSelection OptionsSelection { get; } = new();
+    public GridOptionsView OptionsView { get; } = new();
+    public GridViewAppearances Appearance { get; } = new();
     public string PaintStyleName { get; set; }
     public DrawFocusRectStyle FocusRectStyle { get; set; }
     public ShowButtonModeEnum ShowButtonMode { get; set; }
@@ -157,8 +155,6 @@ public partial class GridView : BaseView
     private GridColumn ColumnAt(int index) => index >= 0 && index < mShown.Count ? mShown[index] : null;
     private bool IsFocusable(GridColumn c) => c != null && mShown.Contains(c) && c.OptionsColumn.AllowFocus;
 
-    #region Set-up and data
-
     public override void BeginInit() => mInit++;
 
     public override void EndInit()
@@ -180,12 +176,6 @@ public partial class GridView : BaseView
         if (!IsReady) return;
         ApplyGroupCount();
         RebuildColumns();
-    }
-
-    internal void OnColumnChanged(bool layout)
-    {
-        if (layout) OnLayoutChanged();
-        else Invalidate();
     }
 
     internal void OnGroupingChanged() { if (IsReady) Reload(); }
@@ -310,16 +300,14 @@ public partial class GridView : BaseView
         }
     }
 
-    /// <summary>The row object's property named by FieldName: its own public one, else the list's or an interface's.</summary>
+    /// <summary>
+    /// The row object's property named by FieldName, read through its runtime type, else through one
+    /// of its interfaces (the list's item type is usually an internal interface of the project).
+    /// </summary>
     private PropertyDescriptor FindProperty(object row, string field)
     {
         if (row == null || string.IsNullOrEmpty(field)) return null;
         PropertyDescriptor pd = TypeDescriptor.GetProperties(row)[field];
-        if (pd == null && mGrid?.DataSource is ITypedList typed)
-        {
-            pd = typed.GetItemProperties(null)[field];
-            if (pd != null && !pd.ComponentType.IsInstanceOfType(row)) pd = null;
-        }
         foreach (Type t in row.GetType().GetInterfaces())
             pd = pd ?? TypeDescriptor.GetProperties(t)[field];
         return pd;
@@ -358,10 +346,6 @@ public partial class GridView : BaseView
         return Convert.ChangeType(value, target, CultureInfo.CurrentCulture);
     }
 
-    #endregion
-
-    #region Rows, focus and selection
-
     public int RowCount => mOrder.Count;
     public object GetRow(int rowHandle) => IsValid(rowHandle) ? List[mOrder[rowHandle]] : null;
     public int GetDataSourceRowIndex(int rowHandle) => IsValid(rowHandle) ? mOrder[rowHandle] : Invalid;
@@ -376,14 +360,6 @@ public partial class GridView : BaseView
     {
         object row = GetRow(rowHandle);
         return column == null ? null : FindProperty(row, column.FieldName)?.GetValue(row);
-    }
-
-    public string GetRowCellDisplayText(int rowHandle, GridColumn column) => DisplayText(GetRowCellValue(rowHandle, column));
-
-    public void SetRowCellValue(int rowHandle, GridColumn column, object value)
-    {
-        SetValue(GetRow(rowHandle), column, value);
-        RefreshRow(rowHandle);
     }
 
     /// <summary>Negative when there is no row; setting an invalid handle is ignored.</summary>
@@ -651,8 +627,6 @@ public partial class GridView : BaseView
         mSelected.UnionWith(now);
         RaiseSelectionChanged();
     }
-
-    #endregion
 
     protected override void Dispose(bool disposing)
     {

@@ -45,7 +45,7 @@ public class RepositoryItemTextEdit : RepositoryItem { }
 
 public class RepositoryItemButtonEdit : RepositoryItemTextEdit
 {
-    public RangeCollection<EditorButton> Buttons { get; } = new RangeCollection<EditorButton>();
+    public RangeCollection<EditorButton> Buttons { get; } = new();
     public TextEditStyles TextEditStyle { get; set; }
 
     public event ButtonPressedEventHandler ButtonClick;
@@ -60,7 +60,7 @@ public class RepositoryItemButtonEdit : RepositoryItemTextEdit
 
 public class RepositoryItemComboBox : RepositoryItemButtonEdit
 {
-    public RangeCollection<object> Items { get; } = new RangeCollection<object>();
+    public RangeCollection<object> Items { get; } = new();
 
     public event EventHandler SelectedIndexChanged;
 

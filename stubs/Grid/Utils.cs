@@ -52,8 +52,8 @@ public class AppearanceObject
     public Color BackColor { get; set; }
     public Color ForeColor { get; set; }
     public Font Font { get; set; }
-    public AppearanceOptions Options { get; } = new AppearanceOptions();
-    public TextOptions TextOptions { get; } = new TextOptions();
+    public AppearanceOptions Options { get; } = new();
+    public TextOptions TextOptions { get; } = new();
 
     public Brush GetBackBrush(Drawing.GraphicsCache cache) => cache.GetSolidBrush(BackColor);
 }
@@ -111,6 +111,7 @@ public class ToolTipController : Component
     protected override void Dispose(bool disposing)
     {
         if (disposing) mTip?.Dispose();
+        mTip = null;
         base.Dispose(disposing);
     }
 }

@@ -17,12 +17,12 @@ public class GraphicsPaint
 /// <summary>Graphics of one paint call plus the brushes made for it (freed by Dispose).</summary>
 public class GraphicsCache : IDisposable
 {
-    private readonly List<IDisposable> mOwned = new List<IDisposable>();
+    private readonly List<IDisposable> mOwned = new();
 
     public GraphicsCache(Graphics g) { Graphics = g; }
 
     public Graphics Graphics { get; }
-    public GraphicsPaint Paint { get; } = new GraphicsPaint();
+    public GraphicsPaint Paint { get; } = new();
 
     public Brush GetSolidBrush(Color color)
     {
