@@ -150,6 +150,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             mOverviewControl.AddControlView(this.mECUFilterControl);
             mOverviewControl.AddControlView(this.mEventFilterControl);
             mOverviewControl.OnItemClicked += new OverviewControl.ItemEventHandler(mOverviewControl_OnItemClicked);
+            mOverviewControl.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.Control_HelpRequested);
 
             int desiredHeight = mOverviewControl.GetDesiredHeight();
             // The overview panel gets its desired height and the tab area takes the rest; for
@@ -613,8 +614,9 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         /// <param name="e">The event data.</param>
         private void OnComponentActiveStateChanged(object sender, EventArgs e)
         {
-            // Active-state changes coming from the component update only the button's image,
-            // tooltip and the configuration, not its checked state.
+            // Active-state changes coming from the component update the button's checked state,
+            // image, tooltip and the configuration, so the next click switches from the new state.
+            mLFBEnableDisableBtn.Checked = mFilterBlockComponent.IsActive;
             SetComponentActive(mFilterBlockComponent.IsActive);
         }
 
