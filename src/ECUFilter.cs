@@ -1468,7 +1468,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         internal void InitECUDirectionProp(ref ECUFilterPropertyDirection ecuDirectionProp)
         {
             // DirFlag 1 maps to Tx and 2 to Rx, checked on the first frame of either list; any
-            // other value or empty lists give Uknown.
+            // other value or empty lists keep the filter's direction (a restored one included).
             if ((mConfiguredTxFramesList != null && mConfiguredTxFramesList.Count > 0
                 && mConfiguredTxFramesList[0].DirFlag == 1)
                 || (mConfiguredRxFramesList != null && mConfiguredRxFramesList.Count > 0
@@ -1486,7 +1486,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             }
             else
             {
-                ecuDirectionProp.Value = new VDirection(DirectionType.Uknown).ToString();
+                ecuDirectionProp.Value = mDirection;
             }
         }
 
