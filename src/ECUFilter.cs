@@ -458,8 +458,9 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 
             VDirection filterDirectionObj = new VDirection(this.Direction);
 
-            // Moving to Pass removes the Rx events; the Tx events are added back only when the
-            // previous direction was Rx, because only then were they removed.
+            // Moving to Tx removes the Rx events; the Tx events are added back only when the
+            // previous direction was Rx, because only then were they removed. Overridden frames
+            // are left to their frame filters both ways.
             if (filterDirectionObj.DirectionType == DirectionType.Tx)
             {
                 foreach (IConfiguredEvent e in mConfiguredRxFramesList)
@@ -475,12 +476,15 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                 {
                     foreach (IConfiguredEvent e in mConfiguredTxFramesList)
                     {
-                        mModel.GetLFBAppInterface().Hook.EventConfigurationChecker.AddConfiguredEvent(e);
+                        if (!IsInList(mOveriddenFrameFilters, e as IConfiguredLINFrame))
+                        {
+                            mModel.GetLFBAppInterface().Hook.EventConfigurationChecker.AddConfiguredEvent(e);
+                        }
                     }
                 }
             }
             // Moving to Rx removes the Tx events and restores the Rx events only when coming from
-            // Pass, which had removed them.
+            // Tx, which had removed them.
             if (filterDirectionObj.DirectionType == DirectionType.Rx)
             {
                 foreach (IConfiguredEvent e in mConfiguredTxFramesList)
@@ -494,7 +498,10 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                 {
                     foreach (IConfiguredEvent e in mConfiguredRxFramesList)
                     {
-                        mModel.GetLFBAppInterface().Hook.EventConfigurationChecker.AddConfiguredEvent(e);
+                        if (!IsInList(mOveriddenFrameFilters, e as IConfiguredLINFrame))
+                        {
+                            mModel.GetLFBAppInterface().Hook.EventConfigurationChecker.AddConfiguredEvent(e);
+                        }
                     }
                 }
             }
@@ -505,14 +512,20 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             {
                 foreach (IConfiguredEvent e in mConfiguredRxFramesList)
                 {
-                    mModel.GetLFBAppInterface().Hook.EventConfigurationChecker.AddConfiguredEvent(e);
+                    if (!IsInList(mOveriddenFrameFilters, e as IConfiguredLINFrame))
+                    {
+                        mModel.GetLFBAppInterface().Hook.EventConfigurationChecker.AddConfiguredEvent(e);
+                    }
                 }
             }
             if (filterDirectionObj.DirectionType == DirectionType.Uknown && mLastTRXDirection.DirectionType == DirectionType.Rx)
             {
                 foreach (IConfiguredEvent e in mConfiguredTxFramesList)
                 {
-                    mModel.GetLFBAppInterface().Hook.EventConfigurationChecker.AddConfiguredEvent(e);
+                    if (!IsInList(mOveriddenFrameFilters, e as IConfiguredLINFrame))
+                    {
+                        mModel.GetLFBAppInterface().Hook.EventConfigurationChecker.AddConfiguredEvent(e);
+                    }
                 }
             }
         }
@@ -844,7 +857,9 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                     // same database file, and the alias name is taken from it.
                     if ((null != linNet) && (null != linCAN))   // network is defined and no mismatch between CANdb and CAPL db
                     {
-                        linEcu = linNet.Nodes.GetNodeByName(mName);
+                        // The node is read from the network on the filter's channel, so a channel
+                        // without that node leaves the filter disconnected.
+                        linEcu = linCAN.Database.DBNetwork.Nodes.GetNodeByName(mName);
                     }
                     else  // this is where we get over a mismatch between CAN db and CAPL - i.e. the application channel defined is none - so we loop over all LIN buses to find one matching the file name
                     {   // in this case the network we read matches always the network in the file but not necessarily also the network on the configured channel - this can be fixed later on in the serialization order but in this current context we don't know what channel was loaded later on (@compiletime)
@@ -1107,7 +1122,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             mEnabled = true;
             mEnabledAfterRestart = true;
             VDirection filterDirectionObj = new VDirection(this.Direction);
-            // Pass and Uknown add Tx events and Rx and Uknown add Rx events, so Pass keeps only
+            // Tx and Uknown add Tx events and Rx and Uknown add Rx events, so Tx keeps only
             // the sent frames, Rx only the received ones, and Uknown both.
             if (filterDirectionObj.DirectionType == DirectionType.Tx || filterDirectionObj.DirectionType == DirectionType.Uknown)
             {
