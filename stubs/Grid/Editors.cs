@@ -1,6 +1,7 @@
 // Stand-in for the commercial grid library: the text editors that are put over a grid cell.
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors.Controls;
@@ -28,6 +29,8 @@ public class TextEdit : UserControl
 /// <summary>A text editor with buttons at its right; a button click raises the item's ButtonClick.</summary>
 public class ButtonEdit : TextEdit
 {
+    // small enough that the text shows on a button of a row's height
+    private static readonly Font ButtonFont = new Font(FontFamily.GenericSansSerif, 6f);
     private readonly RepositoryItemButtonEdit mItem;
     internal Action<Action> Run = a => a();
 
@@ -37,7 +40,7 @@ public class ButtonEdit : TextEdit
         foreach (EditorButton b in item.Buttons.DefaultIfEmpty(new EditorButton()))
         {
             bool combo = b.Kind == ButtonPredefines.Combo || b.Kind == ButtonPredefines.DropDown;
-            var button = new Button { Dock = DockStyle.Right, Width = 20, Text = combo ? "v" : "...", TabStop = false };
+            var button = new Button { Dock = DockStyle.Right, Width = 20, Text = combo ? "v" : "...", TabStop = false, BackColor = SystemColors.Control, Font = ButtonFont };
             button.Click += (s, e) => PerformClick(b);
             Controls.Add(button);
         }

@@ -145,6 +145,13 @@ internal class GridDataView : DataGridView
         if (!e.Handled) base.OnCellPainting(e);
     }
 
+    /// <summary>Enter and Escape in an open cell editor go to the editor (post or cancel), not to row navigation.</summary>
+    protected override bool ProcessDialogKey(Keys keyData)
+    {
+        if (View?.ActiveEditor != null && (keyData == Keys.Enter || keyData == Keys.Escape)) return false;
+        return base.ProcessDialogKey(keyData);
+    }
+
     protected override void OnCellBeginEdit(DataGridViewCellCancelEventArgs e)
     {
         if (View == null) base.OnCellBeginEdit(e);
