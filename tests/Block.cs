@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using LinFilterBlockExample;
 using Vector.CANalyzer;
 using Vector.CANalyzer.LIN;
@@ -85,6 +87,53 @@ namespace LinFilterBlock.Tests
         {
             return owner.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
                 .Invoke(owner, args);
+        }
+
+        /// <summary>The view of a grid among the owner's private controls.</summary>
+        public static GridView GridViewOf(object owner, string grid)
+        {
+            return (GridView)Get<GridControl>(owner, grid).MainView;
+        }
+
+        /// <summary>Opens a toolbar drop-down as the user does and clicks its item with the given text.</summary>
+        public void ClickMenu(string dropDown, string text)
+        {
+            ToolStripDropDownButton button = Get<ToolStripDropDownButton>(Main, dropDown);
+            button.ShowDropDown();
+            ToolStripItem item = button.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == text);
+            Assert.True(item.Enabled, text);
+            button.HideDropDown();
+            item.PerformClick();
+            Application.DoEvents();
+        }
+
+        /// <summary>Hands the next form that opens (a dialog or message box) to the answer, from the modal loop.</summary>
+        public static Timer OnNextForm(Action<Form> answer)
+        {
+            Form[] before = Application.OpenForms.Cast<Form>().ToArray();
+            Timer timer = new Timer { Interval = 30 };
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !before.Contains(f) && f.Visible);
+                if (form == null)
+                    return;
+                timer.Dispose();
+                answer(form);
+            };
+            timer.Start();
+            return timer;
+        }
+
+        /// <summary>Does the action; the next form that it opens is handed to the answer.</summary>
+        public static void Answering(Action<Form> answer, Action action)
+        {
+            using (OnNextForm(answer))
+                action();
+        }
+
+        public static void Press(Form form, string button)
+        {
+            form.Controls.OfType<Button>().Single(c => c.Text == button).PerformClick();
         }
 
         public void Dispose()

@@ -24,12 +24,7 @@ namespace LinFilterBlock.Tests
         private static void Menu(Block block, int tab, string text)
         {
             Block.Get<TabControl>(block.Main, "mTabControl").SelectedIndex = tab;
-            ToolStripDropDownButton edit = Block.Get<ToolStripDropDownButton>(block.Main, "mToolStripDropDownButtonEdit");
-            edit.ShowDropDown();
-            ToolStripItem item = edit.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == text);
-            Assert.True(item.Enabled, text);
-            item.PerformClick();
-            edit.HideDropDown();
+            block.ClickMenu("mToolStripDropDownButtonEdit", text);
         }
 
         /// <summary>Picks the named symbols in the symbol selection dialog that the menu command opens, then OK.</summary>
@@ -51,29 +46,9 @@ namespace LinFilterBlock.Tests
             return block.Model.Filters.OfType<ECUFilter>().Last();
         }
 
-        /// <summary>Runs the action and answers the message box it opens with the button.</summary>
-        private static void Answer(string button, Action action)
-        {
-            using (Timer timer = new Timer { Interval = 50 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    Button b = Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<Button>()).FirstOrDefault(x => x.Text == button);
-                    if (b != null)
-                    {
-                        timer.Stop();
-                        b.PerformClick();
-                    }
-                };
-                timer.Start();
-                action();
-            }
-        }
-
         private static GridView Grid(Block block, string name)
         {
-            ECUFilterControl view = Block.Get<ECUFilterControl>(block.Main, "mECUFilterControl");
-            return (GridView)Block.Get<GridControl>(view, name).MainView;
+            return Block.GridViewOf(Block.Get<ECUFilterControl>(block.Main, "mECUFilterControl"), name);
         }
 
         private static GridView Ecus(Block block)
@@ -151,7 +126,7 @@ namespace LinFilterBlock.Tests
                 Assert.Contains(status, block.Registered);
                 Assert.Equal(new uint[] { 0x13, 61 }, Registered(block, door.ConfiguredTxFramesList));
 
-                Answer("Yes", () => Menu(block, FramesTab, "Remove selected"));
+                Block.Answering(f => Block.Press(f, "Yes"), () => Menu(block, FramesTab, "Remove selected"));
                 Assert.DoesNotContain(status, block.Registered);
                 Assert.Equal(new uint[] { 0x11, 0x13, 61 }, Registered(block, door.ConfiguredTxFramesList));
             }
@@ -245,10 +220,10 @@ namespace LinFilterBlock.Tests
                 AddNode(block, "BodyMaster");
                 Menu(block, EcusTab, "Select all");
 
-                Answer("No", () => Menu(block, EcusTab, "Remove selected"));
+                Block.Answering(f => Block.Press(f, "No"), () => Menu(block, EcusTab, "Remove selected"));
                 Assert.Equal(2, Ecus(block).RowCount);
 
-                Answer("Yes", () => Menu(block, EcusTab, "Remove selected"));
+                Block.Answering(f => Block.Press(f, "Yes"), () => Menu(block, EcusTab, "Remove selected"));
                 Assert.Equal(0, Ecus(block).RowCount);
                 Assert.Empty(block.Model.Filters.OfType<ECUFilter>());
                 Assert.Empty(block.Registered.OfType<IConfiguredLINFrame>());

@@ -17,20 +17,10 @@ namespace LinFilterBlock.Tests
     public class FrameTests
     {
         private static FrameFilterControl View(Block b) => Block.Get<FrameFilterControl>(b.Main, "mFrameFilterControl");
-        private static GridView Grid(Block b, string name) => (GridView)Block.Get<GridControl>(View(b), name).MainView;
+        private static GridView Grid(Block b, string name) => Block.GridViewOf(View(b), name);
         private static GridView Frames(Block b) => Grid(b, "mGridControlFrames");
         private static FrameFilter[] Filters(Block b) => b.Model.Filters.OfType<FrameFilter>().ToArray();
         private static IConfiguredLINFrame[] RegisteredFrames(Block b) => b.Registered.OfType<IConfiguredLINFrame>().ToArray();
-
-        /// <summary>Clicks the item of the tool bar's Edit menu, as the tab fills it when it opens.</summary>
-        private static void EditMenu(Block b, string text)
-        {
-            ToolStripDropDownButton edit = Block.Get<ToolStripDropDownButton>(b.Main, "mToolStripDropDownButtonEdit");
-            edit.ShowDropDown();
-            ToolStripItem item = edit.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == text);
-            edit.HideDropDown();
-            item.PerformClick();
-        }
 
         /// <summary>Opens the frame grid's context menu and clicks the item; false if it is disabled.</summary>
         private static bool ContextMenu(Block b, string text)
@@ -52,38 +42,9 @@ namespace LinFilterBlock.Tests
             Block.Call(b.Main, "ProcessKeyPreview", args);
         }
 
-        /// <summary>Hands the next form that opens (a dialog or message box) to the answer, from the modal loop.</summary>
-        private static Timer OnNextForm(Action<Form> answer)
-        {
-            Form[] before = Application.OpenForms.Cast<Form>().ToArray();
-            Timer timer = new Timer { Interval = 30 };
-            timer.Tick += (s, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !before.Contains(f) && f.Visible);
-                if (form == null)
-                    return;
-                timer.Dispose();
-                answer(form);
-            };
-            timer.Start();
-            return timer;
-        }
-
-        /// <summary>Does the action; the next form that it opens is handed to the answer.</summary>
-        private static void Answering(Action<Form> answer, Action action)
-        {
-            using (OnNextForm(answer))
-                action();
-        }
-
         private static Action PressIdButton(Block b)
         {
             return () => ((DevExpress.XtraEditors.ButtonEdit)EditProperty(b, LFBStrings.TEXT_PROP_NAME_ID)).PerformClick(null);
-        }
-
-        private static void Press(Form form, string button)
-        {
-            form.Controls.OfType<Button>().Single(c => c.Text == button).PerformClick();
         }
 
         private static void SelectRow(Block b, int row)
@@ -96,7 +57,7 @@ namespace LinFilterBlock.Tests
         {
             Block.Get<TextBox>(dlg, "mTextLINFrameID").Text = id;
             string box = null;
-            Answering(mb => { box = mb.Text; Press(mb, "OK"); }, () => Press(dlg, "OK"));
+            Block.Answering(mb => { box = mb.Text; Block.Press(mb, "OK"); }, () => Block.Press(dlg, "OK"));
             if (dlg.DialogResult == DialogResult.OK)
                 return null;
             Assert.Equal(LFBStrings.TEXT_FORM_TITLE, box);
@@ -118,13 +79,13 @@ namespace LinFilterBlock.Tests
         {
             using (Block b = new Block())
             {
-                Answering(f =>
+                Block.Answering(f =>
                 {
                     ComboBox channel = Block.Get<ComboBox>(f, "mComboBoxChannel");
                     Assert.Equal(new object[] { "1", "2" }, channel.Items.Cast<object>());
                     channel.SelectedIndex = 1;
                     Assert.Null(EnterId((RawFrameIdDlg)f, "0x21"));
-                }, () => EditMenu(b, LFBStrings.CMD_ADD_FRAME_FILTER));
+                }, () => b.ClickMenu("mToolStripDropDownButtonEdit", LFBStrings.CMD_ADD_FRAME_FILTER));
 
                 FrameFilter filter = Filters(b).Single();
                 IConfiguredLINFrame frame = RegisteredFrames(b).Single();
@@ -145,7 +106,7 @@ namespace LinFilterBlock.Tests
                 Timer failure = null;
                 b.Host.SymbolSelectionDialogCreated += dlg => dlg.Shown += (s, e) =>
                 {
-                    failure = OnNextForm(box => box.Close()); // a failing look-up reports in a message box, then throws
+                    failure = Block.OnNextForm(box => box.Close()); // a failing look-up reports in a message box, then throws
                     listed = dlg.SymbolList.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
                     dlg.SelectByName("DoorLeftStatus");
                     dlg.ApplyButton.PerformClick();
@@ -154,7 +115,7 @@ namespace LinFilterBlock.Tests
                 };
                 try
                 {
-                    EditMenu(b, LFBStrings.CMD_ADD_FRAME_FROM_DATABASE);
+                    b.ClickMenu("mToolStripDropDownButtonEdit", LFBStrings.CMD_ADD_FRAME_FROM_DATABASE);
                 }
                 finally
                 {
@@ -178,7 +139,7 @@ namespace LinFilterBlock.Tests
             {
                 b.Model.CreateRawFrameFilter(0x10, 1);
                 SelectRow(b, 0);
-                Answering(f =>
+                Block.Answering(f =>
                 {
                     RawFrameIdDlg dlg = (RawFrameIdDlg)f;
                     Assert.Equal("Invalid LIN frame ID. Valid range: [0..63]", EnterId(dlg, "64"));
@@ -188,7 +149,7 @@ namespace LinFilterBlock.Tests
                 Assert.Equal(63u, RegisteredFrames(b).Single().LINFrameID);
 
                 b.Host.Options.HexadecimalNumberDisplay = true;
-                Answering(f =>
+                Block.Answering(f =>
                 {
                     RawFrameIdDlg dlg = (RawFrameIdDlg)f;
                     Assert.Equal("Invalid LIN frame ID. Valid range: [0..0x3F]", EnterId(dlg, "40"));
@@ -221,7 +182,7 @@ namespace LinFilterBlock.Tests
                 Assert.Equal(new[] { frames[1] }, RegisteredFrames(b));
                 Assert.Equal(false, Frames(b).GetRowCellValue(0, Frames(b).Columns["Enabled"]));
 
-                EditMenu(b, LFBStrings.CMD_ACTIVATE_ALL);
+                b.ClickMenu("mToolStripDropDownButtonEdit", LFBStrings.CMD_ACTIVATE_ALL);
                 Assert.Equal(frames, RegisteredFrames(b).OrderBy(f => f.ChannelNumber));
 
                 Assert.True(ContextMenu(b, LFBStrings.CMD_SELECT_ALL));
@@ -265,13 +226,13 @@ namespace LinFilterBlock.Tests
                 FrameFilter[] filters = Filters(b);
 
                 SelectRow(b, 0);
-                Answering(mb => Press(mb, "Yes"), () => Assert.True(ContextMenu(b, LFBStrings.CMD_REMOVE_SELECTED)));
+                Block.Answering(mb => Block.Press(mb, "Yes"), () => Assert.True(ContextMenu(b, LFBStrings.CMD_REMOVE_SELECTED)));
                 Assert.Equal(new[] { filters[1] }, Filters(b));
                 Assert.Equal(new[] { filters[1].ConfiguredLINFrameEvent }, RegisteredFrames(b));
                 Assert.Equal(1, Frames(b).RowCount);
 
                 SelectRow(b, 0);
-                Answering(mb => Press(mb, "No"), () => Key(b, 0x0100, 46)); // Delete
+                Block.Answering(mb => Block.Press(mb, "No"), () => Key(b, 0x0100, 46)); // Delete
                 Assert.Equal(new[] { filters[1] }, Filters(b));
                 Assert.Equal(new[] { filters[1].ConfiguredLINFrameEvent }, RegisteredFrames(b));
             }
@@ -314,7 +275,7 @@ namespace LinFilterBlock.Tests
                 Block.Call(View(b), "OnDragEnter", both);
                 Assert.Equal(DragDropEffects.Copy, both.Effect);
                 // a failing look-up reports in a message box, then throws
-                Answering(box => box.Close(), () => Block.Call(View(b), "OnDragDrop", both));
+                Block.Answering(box => box.Close(), () => Block.Call(View(b), "OnDragDrop", both));
 
                 IConfiguredLINFrame frame = RegisteredFrames(b).Single();
                 Assert.Equal(new object[] { 0x20u, 2u, "SeatCmd" }, new object[] { frame.LINFrameID, frame.ChannelNumber, Filters(b).Single().Name });

@@ -19,8 +19,7 @@ namespace LinFilterBlock.Tests
 
         private static GridView Frames(Block block)
         {
-            FrameFilterControl frames = Block.Get<FrameFilterControl>(block.Main, "mFrameFilterControl");
-            return (GridView)Block.Get<GridControl>(frames, "mGridControlFrames").MainView;
+            return Block.GridViewOf(Block.Get<FrameFilterControl>(block.Main, "mFrameFilterControl"), "mGridControlFrames");
         }
 
         private static FrameFilter AddFrame(Block block, uint id, uint channel)

@@ -22,22 +22,6 @@ namespace LinFilterBlock.Tests
             return b.Registered.Contains(Block.Get<IConfiguredLINEvent>(f, "mConfigEvent"));
         }
 
-        private static GridView View(object owner, string grid)
-        {
-            return (GridView)Block.Get<GridControl>(owner, grid).MainView;
-        }
-
-        /// <summary>Opens a toolbar drop-down as the user does and clicks the item with the given text.</summary>
-        private static void ClickMenu(Block b, string dropDown, string text)
-        {
-            ToolStripDropDownButton button = Block.Get<ToolStripDropDownButton>(b.Main, dropDown);
-            button.ShowDropDown();
-            ToolStripItem item = button.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == text);
-            item.PerformClick();
-            button.HideDropDown();
-            Application.DoEvents();
-        }
-
         private static void SelectTab(Block b, int index)
         {
             Block.Get<TabControl>(b.Main, "mTabControl").SelectedIndex = index;
@@ -82,7 +66,7 @@ namespace LinFilterBlock.Tests
             {
                 SelectTab(b, 2);
                 EventFilterControl control = Block.Get<EventFilterControl>(b.Main, "mEventFilterControl");
-                GridView view = View(control, "mGridControlEvents");
+                GridView view = Block.GridViewOf(control, "mGridControlEvents");
                 view.ClickCell(1, view.Columns["Enabled"]);
                 ((ComboBox)view.ActiveEditor).SelectedIndex = 2; // Ignored, Enabled, Disabled
 
@@ -100,12 +84,12 @@ namespace LinFilterBlock.Tests
             using (Block b = new Block())
             {
                 SelectTab(b, 2);
-                ClickMenu(b, "mToolStripDropDownButtonEdit", "Deactivate all");
+                b.ClickMenu("mToolStripDropDownButtonEdit", "Deactivate all");
                 Assert.All(Events(b), e => Assert.Equal(ActivationFlag.Disabled, e.Enabled.Value));
                 Assert.Empty(b.Registered);
                 Assert.Equal("", Overview(b, 2));
 
-                ClickMenu(b, "mToolStripDropDownButtonEdit", "Ignore all");
+                b.ClickMenu("mToolStripDropDownButtonEdit", "Ignore all");
                 Assert.All(Events(b), e => Assert.Equal(ActivationFlag.Ignored, e.Enabled.Value));
                 Assert.Equal(8, b.Registered.Length);
             }
@@ -119,7 +103,7 @@ namespace LinFilterBlock.Tests
                 SelectTab(b, 2);
                 b.Component.ComponentConfiguration.FilterMode = OperationMode.BlockFilter;
                 EventFilterControl control = Block.Get<EventFilterControl>(b.Main, "mEventFilterControl");
-                GridView view = View(control, "mGridControlEvents");
+                GridView view = Block.GridViewOf(control, "mGridControlEvents");
                 ContextMenuStrip menu = Block.Get<ContextMenuStrip>(control, "mContextMenuStrip");
                 view.ClickCell(0, view.Columns["Name"]);
                 view.ClickCell(2, view.Columns["Name"], Keys.Control);
@@ -181,14 +165,14 @@ namespace LinFilterBlock.Tests
                 foreach (var t in tabs)
                 {
                     SelectTab(b, t.Tab);
-                    GridView view = View(Block.Get<Control>(b.Main, t.Control), t.Grid);
+                    GridView view = Block.GridViewOf(Block.Get<Control>(b.Main, t.Control), t.Grid);
                     object config = b.Component.ComponentConfiguration.GetControlConfiguration(t.Type);
 
-                    ClickMenu(b, "mToolStripDropDownButtonView", "Group by channel");
+                    b.ClickMenu("mToolStripDropDownButtonView", "Group by channel");
                     Assert.Equal(1, config.GetType().GetProperty("GroupIndex").GetValue(config));
                     Assert.Equal(new uint[] { 1, 2 }, new[] { 0, 1 }.Select(h => (uint)view.GetRowCellValue(h, view.Columns["Channel"])));
 
-                    ClickMenu(b, "mToolStripDropDownButtonView", "No grouping");
+                    b.ClickMenu("mToolStripDropDownButtonView", "No grouping");
                     Assert.Equal(0, config.GetType().GetProperty("GroupIndex").GetValue(config));
                     Assert.Equal(new uint[] { 2, 1 }, new[] { 0, 1 }.Select(h => (uint)view.GetRowCellValue(h, view.Columns["Channel"])));
                 }
@@ -203,12 +187,12 @@ namespace LinFilterBlock.Tests
                 OverviewControl overview = Block.Get<OverviewControl>(b.Main, "mOverviewControl");
                 Assert.True(b.Main.Contains(overview));
 
-                ClickMenu(b, "mToolStripDropDownButtonView", "Show overview");
+                b.ClickMenu("mToolStripDropDownButtonView", "Show overview");
                 Assert.False(b.Main.Contains(overview));
                 Assert.False(b.Component.ComponentConfiguration.OverviewVisible);
                 Assert.True(Block.Get<TabControl>(b.Main, "mTabControl").Visible);
 
-                ClickMenu(b, "mToolStripDropDownButtonView", "Show overview");
+                b.ClickMenu("mToolStripDropDownButtonView", "Show overview");
                 Assert.True(b.Main.Contains(overview));
                 Assert.True(b.Component.ComponentConfiguration.OverviewVisible);
             }
@@ -220,7 +204,7 @@ namespace LinFilterBlock.Tests
             using (Block b = new Block())
             {
                 OverviewControl overview = Block.Get<OverviewControl>(b.Main, "mOverviewControl");
-                GridView view = View(overview, "mGridControl");
+                GridView view = Block.GridViewOf(overview, "mGridControl");
                 TabControl tabs = Block.Get<TabControl>(b.Main, "mTabControl");
 
                 view.ClickCell(2, view.Columns["Name"]);
