@@ -210,11 +210,12 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         {
             // The raw frame id and channel come from the dialog and are used only when it closes
             // with OK.
-            RawFrameIdDlg dlg = new RawFrameIdDlg(mComponent);
-
-            if (dlg.ShowDialog() == DialogResult.OK)
+            using (RawFrameIdDlg dlg = new RawFrameIdDlg(mComponent))
             {
-                mComponent.Model.CreateRawFrameFilter(dlg.LINFrameId, dlg.Channel);
+                if (dlg.ShowDialog() == DialogResult.OK)
+                {
+                    mComponent.Model.CreateRawFrameFilter(dlg.LINFrameId, dlg.Channel);
+                }
             }
         }
         #endregion ICommand member

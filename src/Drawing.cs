@@ -267,7 +267,9 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         internal static void DrawDisabledEditors(RowCellCustomDrawEventArgs e)
         {
             // handle editors
-            if ( e.Column.ColumnEdit is RepositoryItemButtonEdit )
+            // The combo box editor derives from the button editor, so it is excluded here and
+            // shown disabled as a whole below.
+            if ( e.Column.ColumnEdit is RepositoryItemButtonEdit && !( e.Column.ColumnEdit is RepositoryItemComboBox ) )
             {
                 ButtonEditViewInfo buttonEditInfo = (ButtonEditViewInfo)((GridCellInfo)e.Cell).ViewInfo;
                 // Only the first right-hand button is disabled. Editors with no buttons are left

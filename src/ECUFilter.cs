@@ -158,8 +158,9 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                 this.Name = ecuName;
 
                 // DBName comes from the network on the resolved channel, which can differ from the
-                // alias passed in.
-                this.DBName = dbLibMng.GetLINNetworkForChannel((ushort)this.mChannel).Name;
+                // alias passed in; a wildcard channel that no network name resolved leaves it to
+                // UpdateData.
+                this.DBName = dbLibMng.GetLINNetworkForChannel((ushort)this.mChannel)?.Name;
                 this.AliasDBName = dbAliasName;
 
                 dbLibMng.Dispose();
@@ -298,7 +299,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                     catch (Exception e)
                     {
                         MessageBox.Show(e.ToString());
-                        // dbLibMng is not disposed on this path before rethrowing.
+                        dbLibMng.Dispose();
                         throw;
                     }
 
@@ -1057,8 +1058,9 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             // so it doesn't change the filtering state)
             if (!backMEnabled)
             {
-                // The events were just added, so a filter that was disabled before has them
-                // removed again.
+                // The events of both directions were just added, so a filter that was disabled
+                // before has them removed again: the other direction's first, then its own.
+                SetFilterDirection();
                 this.Disable();
             }
             // UpdateData calls VerifyECUFilterConfiguration, which can call back into this method

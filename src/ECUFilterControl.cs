@@ -431,6 +431,8 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             mCmdDeleteSelected.Dispose();
             mCmdEnableSelected.Dispose();
             mCmdDisableSelected.Dispose();
+            mCmdEnableAll.Dispose();
+            mCmdDisableAll.Dispose();
             mCmdPaste.Dispose();
             mCmdSelectAll.Dispose();
             mCmdCopy.Dispose();

@@ -223,7 +223,13 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                 mFilterBlockComponent.OnConfigurationChanged -= mComponent_OnConfigurationChanged;
                 mFilterBlockComponent.Model.OnFilterDeleted -= Model_OnFilterDeleted;
             }
+            mCmdEnableSelected.Dispose();
+            mCmdDisableSelected.Dispose();
+            mCmdIgnoreSelected.Dispose();
+            mCmdEnableAll.Dispose();
+            mCmdDisableAll.Dispose();
             mCmdIgnoreAll.Dispose();
+            mCmdSelectAll.Dispose();
         }
 
         private void IgnoreFilters( List<IConfiguredFilter> filters )

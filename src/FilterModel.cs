@@ -262,12 +262,16 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                 // Validate channel
                 if (channel == ApplicationChannel.CHANNEL_WILDCARD)
                 {
+                    databaseManager.Dispose();
                     return;
                 }
                 // Get the LINnetwork Object 
                 Vector.COMdbLib.ILINBus network = databaseManager.GetLINNetworkForChannel((ushort)channel);
                 if (network == null)
+                {
+                    databaseManager.Dispose();
                     return;
+                }
 
 
                 // No null check is made here. If the frame name is missing, the following access

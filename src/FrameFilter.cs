@@ -929,11 +929,10 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                     Vector.COMdbLib.ILINFrame lLinFrame = lLinNetwork.LINFrames.GetLINFrameByID(mConfiguredLINFrameEvent.LINFrameID);
                     if (null == lLinFrame)
                         return string.Empty;
-                    // With more than one transmitter no single publisher is shown, so the text is
-                    // empty.
-                    if (lLinFrame.TxNodes.Count > 1)
+                    // With no transmitter or more than one, no single publisher is shown, so the
+                    // text is empty.
+                    if (lLinFrame.TxNodes.Count != 1)
                         return string.Empty;
-                    // Assumes at least one TxNode; the count is not checked for zero.
                     return lLinFrame.TxNodes.get_Node(0).Name;
                 }
                 else

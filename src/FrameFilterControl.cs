@@ -342,6 +342,8 @@ namespace Vector.CANalyzer.LIN.FilterBlock
       this.mCmdDeleteSelected.Dispose();
       this.mCmdEnableSelected.Dispose();
       this.mCmdDisableSelected.Dispose();
+      this.mCmdEnableAll.Dispose();
+      this.mCmdDisableAll.Dispose();
       this.mCmdCopy.Dispose();
       this.mCmdPaste.Dispose();
       this.mCmdSelectAll.Dispose();
@@ -715,6 +717,11 @@ namespace Vector.CANalyzer.LIN.FilterBlock
           IConfiguredFrameFilter selectedItem = this.GetSelectedItem(this.mGridViewFrames.FocusedRowHandle);
           edit.Text = selectedItem.LINFrameIDString;
           return;
+        }
+        catch (OverflowException)
+        {
+          // A prefixed hex ID beyond 32 bits is out of range as well.
+          e.Cancel = true;
         }
       }
     }

@@ -153,10 +153,10 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             mOverviewControl.HelpRequested += new System.Windows.Forms.HelpEventHandler(this.Control_HelpRequested);
 
             int desiredHeight = mOverviewControl.GetDesiredHeight();
-            // The overview panel gets its desired height and the tab area takes the rest; for
-            // example, a 400 px control with a desired height of 120 gives a splitter distance of
-            // 280.
-            mSplitContainerMain.SplitterDistance = this.Height - desiredHeight;
+            // The overview panel gets its desired height and the tab area takes the rest of the
+            // split container; for example, a 400 px container with a 4 px splitter and a desired
+            // height of 120 gives a splitter distance of 276.
+            mSplitContainerMain.SplitterDistance = mSplitContainerMain.Height - mSplitContainerMain.SplitterWidth - desiredHeight;
         }
 
         /// <summary>

@@ -116,9 +116,8 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 
             foreach (IMenuCommand childCmd in mDropDownCommands)
             {
-                // Children are always built as plain items, so a child's own builder (separator,
-                // check state, nested drop-down) is not used.
-                MenuItemBuilder childBuilder = new MenuItemBuilder(childCmd);
+                // Each child chooses its own builder (separator, check state, nested drop-down).
+                IMenuItemBuilder childBuilder = childCmd.CreateMenuItemBuilder();
                 item.DropDown.Items.Add(childBuilder.CreateMenuItem());
             }
 

@@ -170,6 +170,23 @@ namespace LinFilterBlock.Tests
         }
 
         [Fact]
+        public void ADeactivatedFilterMovedToAnotherChannelOfItsNetworkRegistersNoFrames()
+        {
+            using (Block block = new Block())
+            {
+                block.Host.Configuration.SetLINChannels("BodyLIN", "SeatLIN", "BodyLIN");
+                ECUFilter door = AddNode(block, "DoorLeft");
+                Pick(Ecus(block), 0, "Direction", "Tx");
+                Menu(block, EcusTab, "Deactivate all");
+
+                Pick(Ecus(block), 0, "Channel", "3");
+
+                Assert.Equal(new object[] { 3u, true, false }, new object[] { door.Channel, door.DBConnectionExists, door.Enabled });
+                Assert.Empty(block.Registered.OfType<IConfiguredLINFrame>());
+            }
+        }
+
+        [Fact]
         public void AFlagSetOnTheNodeFilterReachesAllItsFrames()
         {
             using (Block block = new Block())
@@ -208,6 +225,24 @@ namespace LinFilterBlock.Tests
                 Assert.Equal("Rx", clone.Direction);
                 Assert.Empty(Registered(block, clone.ConfiguredTxFramesList));
                 Assert.Equal(3, Registered(block, door.ConfiguredTxFramesList).Length);
+            }
+        }
+
+        [Fact]
+        public void PasteClonesANodeWhoseNetworkIsOnTwoChannels()
+        {
+            using (Block block = new Block())
+            {
+                block.Host.Configuration.SetLINChannels("BodyLIN", "SeatLIN", "BodyLIN");
+                AddNode(block, "DoorLeft");
+                Menu(block, EcusTab, "Copy");
+
+                // a failing clone reports in a message box, then throws
+                Block.Answering(box => box.Close(), () => Menu(block, EcusTab, "Paste"));
+
+                ECUFilter clone = block.Model.Filters.OfType<ECUFilter>().Last();
+                Assert.Equal(new object[] { 2, 1u, "BodyLIN" }, new object[] { Ecus(block).RowCount, clone.Channel, clone.DBName });
+                Assert.Equal(new uint[] { 0x11, 0x13, 61 }, Registered(block, clone.ConfiguredTxFramesList));
             }
         }
 

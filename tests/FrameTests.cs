@@ -108,11 +108,12 @@ namespace LinFilterBlock.Tests
                 {
                     failure = Block.OnNextForm(box => box.Close()); // a failing look-up reports in a message box, then throws
                     listed = dlg.SymbolList.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
-                    dlg.SelectByName("DoorLeftStatus");
+                    dlg.SelectByName("DoorLeftStatus", "SpareStatus");
                     dlg.ApplyButton.PerformClick();
                     dlg.SelectByName("SeatPosition");
                     dlg.OkButton.PerformClick();
                 };
+                b.Host.Database.Files[0].Networks[0].AddFrame(0x30, "SpareStatus", Vector.COMdbLib.LINFrameType.LF_Type_Unconditional, 2);
                 try
                 {
                     b.ClickMenu("mToolStripDropDownButtonEdit", LFBStrings.CMD_ADD_FRAME_FROM_DATABASE);
@@ -125,10 +126,10 @@ namespace LinFilterBlock.Tests
                 Assert.Contains("SeatPosition", listed);
                 Assert.DoesNotContain("DoorLeft", listed);
                 GridView grid = Frames(b);
-                Assert.Equal(new[] { "DoorLeftStatus/DoorLeft/1", "SeatPosition/SeatMaster/2" },
+                Assert.Equal(new[] { "DoorLeftStatus/DoorLeft/1", "SpareStatus//1", "SeatPosition/SeatMaster/2" },
                     Enumerable.Range(0, grid.RowCount).Select(h => grid.GetRowCellValue(h, grid.Columns["Name"]) + "/"
                         + grid.GetRowCellValue(h, grid.Columns["Publisher"]) + "/" + grid.GetRowCellValue(h, grid.Columns["Channel"])));
-                Assert.Equal(new[] { 0x11u, 0x23u }, RegisteredFrames(b).Select(f => f.LINFrameID));
+                Assert.Equal(new[] { 0x11u, 0x30u, 0x23u }, RegisteredFrames(b).Select(f => f.LINFrameID));
             }
         }
 
@@ -162,6 +163,9 @@ namespace LinFilterBlock.Tests
                 GridView grid = Frames(b);
                 grid.ClickCell(0, grid.Columns["LINFrameIDString"]);
                 grid.ActiveEditor.Text = "40";
+                Assert.False(grid.PostEditor());
+                Assert.Equal("Invalid LIN frame ID. Valid range: [0..0x3F]", grid.EditorErrorText);
+                grid.ActiveEditor.Text = "0x123456789"; // more than 32 bits
                 Assert.False(grid.PostEditor());
                 Assert.Equal("Invalid LIN frame ID. Valid range: [0..0x3F]", grid.EditorErrorText);
                 Assert.Equal(42u, RegisteredFrames(b).Single().LINFrameID);

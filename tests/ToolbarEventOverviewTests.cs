@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
@@ -54,6 +55,9 @@ namespace LinFilterBlock.Tests
 
                 mode.SelectedIndex = 0;
                 Assert.True(b.Hook.BlockUnconfigured);
+                // with no item to draw (index -1) the box paints its background only
+                using (Graphics g = mode.CreateGraphics())
+                    Block.Call(mode, "OnDrawItem", new DrawItemEventArgs(g, mode.Font, mode.ClientRectangle, -1, DrawItemState.None));
                 Assert.All(Events(b), e => Assert.True(IsRegistered(b, e)));
                 Assert.Equal("Passed items:", caption.Text);
             }
