@@ -103,16 +103,16 @@ namespace Vector.CANalyzer.LIN.FilterBlock
     {
       // Enabled states are recalculated on each call, so menus always match the current selection
       // and copy buffer.
-      bool flag = this.GetSelectedItems().Any();
-      bool flag2 = this.GetItems().Any();
-      this.mCmdEnableSelected.Enabled = flag;
-      this.mCmdDisableSelected.Enabled = flag;
-      this.mCmdDeleteSelected.Enabled = flag;
-      this.mCmdCopy.Enabled = flag;
+      bool anySelected = this.GetSelectedItems().Any();
+      bool anyItems = this.GetItems().Any();
+      this.mCmdEnableSelected.Enabled = anySelected;
+      this.mCmdDisableSelected.Enabled = anySelected;
+      this.mCmdDeleteSelected.Enabled = anySelected;
+      this.mCmdCopy.Enabled = anySelected;
       this.mCmdPaste.Enabled = this.mFilter2Copy.Any();
-      this.mCmdSelectAll.Enabled = flag2;
-      this.mCmdEnableAll.Enabled = flag2;
-      this.mCmdDisableAll.Enabled = flag2;
+      this.mCmdSelectAll.Enabled = anyItems;
+      this.mCmdEnableAll.Enabled = anyItems;
+      this.mCmdDisableAll.Enabled = anyItems;
       switch (menuGroup)
       {
         case CommandMenuGroup.Edit:
@@ -150,14 +150,12 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 
     public List<IConfiguredFilter> GetItems()
     {
-      List<IConfiguredFilter> list = new List<IConfiguredFilter>();
-      IConfiguredFilter item;
-      foreach (object item2 in this.mBindingSourceFrames.List)
+      List<IConfiguredFilter> items = new List<IConfiguredFilter>();
+      foreach (object row in this.mBindingSourceFrames.List)
       {
-        item = (item2 as IConfiguredFilter);
-        list.Add(item);
+        items.Add(row as IConfiguredFilter);
       }
-      return list;
+      return items;
     }
 
     public List<IConfiguredFilter> GetSelectedItems()
@@ -173,17 +171,17 @@ namespace Vector.CANalyzer.LIN.FilterBlock
     {
       if (index >= 1)
       {
-        foreach (GridColumn item in (CollectionBase) this.mGridViewFrames.Columns)
+        foreach (GridColumn column in this.mGridViewFrames.Columns)
         {
-          item.GroupIndex = -1;
+          column.GroupIndex = -1;
         }
         this.colChannel.GroupIndex = 0;
       }
       else
       {
-        foreach (GridColumn item2 in (CollectionBase) this.mGridViewFrames.Columns)
+        foreach (GridColumn column in this.mGridViewFrames.Columns)
         {
-          item2.GroupIndex = -1;
+          column.GroupIndex = -1;
         }
       }
       // The index is stored as given, not clamped, so GetGroupIndex returns the caller's value.
@@ -204,58 +202,55 @@ namespace Vector.CANalyzer.LIN.FilterBlock
     /// </summary>
     public string GetOverviewText()
     {
-      string text;
+      string overviewText;
       try
       {
         System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
-        List<string> list = new List<string>();
-        List<uint> list2 = new List<uint>();
+        List<string> channelTexts = new List<string>();
+        List<uint> channels = new List<uint>();
         foreach (object item in this.mBindingSourceFrames.List)
         {
           FrameFilter frameFilter = item as FrameFilter;
-          // The first pass only collects the distinct channels of enabled filters, so list and
-          // list2 stay index-aligned: list[i] is the text for channel list2[i].
-          if ((frameFilter != null) && (frameFilter.Enabled && !list2.Contains(frameFilter.Channel)))
+          // The first pass only collects the distinct channels of enabled filters, so channelTexts and
+          // channels stay index-aligned: channelTexts[i] is the text for channel channels[i].
+          if ((frameFilter != null) && (frameFilter.Enabled && !channels.Contains(frameFilter.Channel)))
           {
-            list2.Add(frameFilter.Channel);
-            list.Add("LIN" + frameFilter.Channel.ToString() + " (");
+            channels.Add(frameFilter.Channel);
+            channelTexts.Add("LIN" + frameFilter.Channel.ToString() + " (");
           }
         }
-        if (list.Count == 0)
+        if (channelTexts.Count == 0)
         {
-          text = "";
+          overviewText = "";
         }
         else
         {
           char[] trimChars = new char[] { ',' };
-          string str = ", ";
-          foreach (object item2 in this.mBindingSourceFrames.List)
+          string separator = ", ";
+          foreach (object item in this.mBindingSourceFrames.List)
           {
-            FrameFilter frameFilter2 = item2 as FrameFilter;
-            if ((frameFilter2 != null) && frameFilter2.Enabled)
+            FrameFilter frameFilter = item as FrameFilter;
+            if ((frameFilter != null) && frameFilter.Enabled)
             {
               int index = 0;
-              // This search always ends inside list2, because the second pass uses the same
+              // This search always ends inside channels, because the second pass uses the same
               // enabled test as the first and so meets only channels that were already collected.
-              while (frameFilter2.Channel != list2[index])
+              while (frameFilter.Channel != channels[index])
               {
                 index++;
               }
-              List<string> list3 = list;
-              List<string> list4 = list3;
-              int index2 = index;
-              list4[index2] = list3[index2] + (frameFilter2.LINFrameIDString + str);
+              channelTexts[index] += frameFilter.LINFrameIDString + separator;
             }
           }
-          for (int i = 0; i < list.Count; i++)
+          for (int i = 0; i < channelTexts.Count; i++)
           {
-            string str2 = list[i];
+            string channelText = channelTexts[i];
             // Each entry ends in ", ". Whitespace has to be trimmed before the comma, or
             // TrimEnd(',') would find a space at the end and remove nothing. Example: "LIN2 (1, 5,
             // " becomes "LIN2 (1, 5".
-            str2 = str2.TrimEnd((char[]) null);
-            str2 = str2.TrimEnd(trimChars);
-            stringBuilder.Append(str2);
+            channelText = channelText.TrimEnd();
+            channelText = channelText.TrimEnd(trimChars);
+            stringBuilder.Append(channelText);
             stringBuilder.Append("); ");
           }
           if (stringBuilder.Length > 0)
@@ -263,7 +258,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             // Drops the trailing "; " so the text ends with the last ")".
             stringBuilder.Length -= 2;
           }
-          text = stringBuilder.ToString();
+          overviewText = stringBuilder.ToString();
         }
       }
       catch (Exception exception)
@@ -271,7 +266,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         MessageBox.Show(exception.ToString());
         throw;
       }
-      return text;
+      return overviewText;
     }
 
     public void OnControlC()
@@ -436,11 +431,11 @@ namespace Vector.CANalyzer.LIN.FilterBlock
       this.mBindingSourceFrames.Add(data);
       // The new filter is always the last item in the binding source. Its index has to be
       // converted to a row handle, because grouping can put the row somewhere else in the grid.
-      int num = this.mBindingSourceFrames.Count - 1;
-      this.mGridViewFrames.MakeRowVisible(this.mGridViewFrames.GetRowHandle(num), false);
+      int newIndex = this.mBindingSourceFrames.Count - 1;
+      this.mGridViewFrames.MakeRowVisible(this.mGridViewFrames.GetRowHandle(newIndex), false);
       this.mGridViewFrames.ClearSelection();
-      this.mGridViewFrames.SelectRow(this.mGridViewFrames.GetRowHandle(num));
-      this.mGridViewFrames.FocusedRowHandle = this.mGridViewFrames.GetRowHandle(num);
+      this.mGridViewFrames.SelectRow(this.mGridViewFrames.GetRowHandle(newIndex));
+      this.mGridViewFrames.FocusedRowHandle = this.mGridViewFrames.GetRowHandle(newIndex);
       this.UpdatePropertiesViewSelectedItem();
     }
 
@@ -514,9 +509,9 @@ namespace Vector.CANalyzer.LIN.FilterBlock
       }
       else
       {
-        foreach (IFilterProperty property2 in this.mPropertyDescriptor.Properties)
+        foreach (IFilterProperty property in this.mPropertyDescriptor.Properties)
         {
-          this.mBindingSourceFrameProperties.Add(property2);
+          this.mBindingSourceFrameProperties.Add(property);
         }
       }
       this.mSelectedFilterName.DisplayText = Helper.GetDisplayText(item);
@@ -682,30 +677,30 @@ namespace Vector.CANalyzer.LIN.FilterBlock
       {
         try
         {
-          uint result = 0u;
-          string text = edit.Text;
+          uint frameId = 0u;
+          string idText = edit.Text;
           // Accepts only IDs 0 to 63. In hex view a bare hex string is parsed, so "3F" gives 63
           // and passes, while "40" gives 64 and is rejected.
-          if (ApplicationProxy.HexView && uint.TryParse(text, System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.NumberFormatInfo.InvariantInfo, out result))
+          if (ApplicationProxy.HexView && uint.TryParse(idText, System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.NumberFormatInfo.InvariantInfo, out frameId))
           {
-            if ((result >= 0u) && (result < 64U))
+            if ((frameId >= 0u) && (frameId < 64U))
             {
               return;
             }
             e.Cancel = true;
             return;
           }
-          else if ((text.Length > 2) && (text[1].Equals('x') || text[1].Equals('X')))
+          else if ((idText.Length > 2) && (idText[1].Equals('x') || idText[1].Equals('X')))
           {
-            result = Convert.ToUInt32(edit.Text, 16);
-            if ((result >= 0u) && (result < 64U))
+            frameId = Convert.ToUInt32(edit.Text, 16);
+            if ((frameId >= 0u) && (frameId < 64U))
             {
               return;
             }
             e.Cancel = true;
             return;
           }
-          else if (!ApplicationProxy.HexView && (uint.TryParse(text, out result) && ((result >= 0u) && (result < 64U))))
+          else if (!ApplicationProxy.HexView && (uint.TryParse(idText, out frameId) && ((frameId >= 0u) && (frameId < 64U))))
           {
             return;
           }
@@ -733,11 +728,11 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 
     private void mGridViewFrames_InvalidValueException(object sender, InvalidValueExceptionEventArgs e)
     {
-      string str = LFBStrings.TEXT_MSG_INVALID_LINID;
+      string errorText = LFBStrings.TEXT_MSG_INVALID_LINID;
       // The range shown in the error text must match the 0..63 bound checked in
       // mInPlaceEditFrameId_Validating.
-      str += string.Format(ApplicationProxy.HexView ? " [0..0x{0:X}]" : " [0..{0:D}]", 63);
-      e.ErrorText = str;
+      errorText += string.Format(ApplicationProxy.HexView ? " [0..0x{0:X}]" : " [0..{0:D}]", 63);
+      e.ErrorText = errorText;
       e.ExceptionMode = ExceptionMode.DisplayError;
     }
 
