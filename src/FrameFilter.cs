@@ -411,13 +411,13 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 
 			set
 			{
-                int tmpVal = Helper.GetHexDecNumberFromText(value, ApplicationProxy.HexView);
+                int parsedId = Helper.GetHexDecNumberFromText(value, ApplicationProxy.HexView);
 				// Negative parse results are clamped to zero before the cast to uint.
-				if(0 > tmpVal)
+				if(0 > parsedId)
 				{
-					tmpVal = 0;
+					parsedId = 0;
 				}
-				mLINFrameID = (uint)tmpVal;
+				mLINFrameID = (uint)parsedId;
                 mLINFrameIDString = Helper.GetHexDecNumberAsText(mLINFrameID, ApplicationProxy.HexView);
                 NotifyPropertyChanged();
 			}
@@ -718,11 +718,11 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 
 		private void UpdateIllegalResponseFilterProperty(IFilterProperty prop)
 		{
-			FramePropertyIllegalResponse propValidFrame = prop as FramePropertyIllegalResponse;
-			if (propValidFrame != null)
+			FramePropertyIllegalResponse propIllegalResponse = prop as FramePropertyIllegalResponse;
+			if (propIllegalResponse != null)
 			{
 				BoolType localBoolType = new BoolType(eBoolType.No);
-				localBoolType.InitFromString(propValidFrame.Value);
+				localBoolType.InitFromString(propIllegalResponse.Value);
 
 				if (localBoolType.BoolTypeValue == eBoolType.Yes)
 				{
@@ -737,11 +737,11 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 
 		private void UpdateNoResponseFilterProperty(IFilterProperty prop)
 		{
-			FramePropertyNoResponse propValidFrame = prop as FramePropertyNoResponse;
-			if (propValidFrame != null)
+			FramePropertyNoResponse propNoResponse = prop as FramePropertyNoResponse;
+			if (propNoResponse != null)
 			{
 				BoolType localBoolType = new BoolType(eBoolType.No);
-				localBoolType.InitFromString(propValidFrame.Value);
+				localBoolType.InitFromString(propNoResponse.Value);
 
 				if (localBoolType.BoolTypeValue == eBoolType.Yes)
 				{
