@@ -138,15 +138,15 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             }
             set
             {
-                UInt32 tmp = 0;
+                UInt32 channel = 0;
                 // Only invariant-culture integers from 1 to BusChannelsMax.MaxLinNo are accepted.
                 // Zero, out-of-range or non-numeric text leaves the channel unchanged without any
                 // error.
-                if( (UInt32.TryParse( value, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out tmp ) == true ) &&
-                    (tmp <= BusChannelsMax.MaxLinNo) &&
-                    (tmp > 0) )
+                if( (UInt32.TryParse( value, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out channel ) == true ) &&
+                    (channel <= BusChannelsMax.MaxLinNo) &&
+                    (channel > 0) )
                 {
-                    mOwner.Channel = tmp;
+                    mOwner.Channel = channel;
                 }
             }
         }
