@@ -124,8 +124,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 
             try
             {
-                IDBNetwork linDatabase = null;
-                linDatabase = dbLibMng.GetNetwork(dbAliasName);
+                IDBNetwork linDatabase = dbLibMng.GetNetwork(dbAliasName);
                 
                 if (null == linDatabase)
                 {
@@ -437,8 +436,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                     mDirection = value;
                     SetFilterDirection();
 
-                    VDirection filterDirectionObj = new VDirection(this.Direction);
-                    mLastTRXDirection = filterDirectionObj;
+                    mLastTRXDirection = new VDirection(this.Direction);
 
                     this.NotifyPropertyChanged();
 
@@ -556,14 +554,13 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         /// overridden frames are kept out of this filter's normal handling; does nothing while
         /// disabled.
         /// </summary>
-        internal void SetOveriddenFrameFilters(List<IConfiguredLINFrame> data)
+        internal void SetOveriddenFrameFilters(List<IConfiguredLINFrame> toOverride)
         {
             if (!this.Enabled)
             {
                 return;
             }
             VDirection filterDirectionObj = new VDirection(this.Direction);
-            List<IConfiguredLINFrame> toOverride = data;
             List<IConfiguredLINFrame> filtersToRelease = new List<IConfiguredLINFrame>();
 
             // pass to release all of the filters that are not intended
@@ -679,19 +676,17 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         //Updates the list of frame filters
         private void UpdateDefaultTxRxFrameFilterLists( INode linEcu)
         {
-            IConfiguredLINFrame lf;
-
             // Tx
             foreach (IFrameOrPDU fr in linEcu.TxFrameOrPDUs)
             {
                 // since this filter was never set, add it as a new one
-                lf = mModel.CreateNodeFrameFilter(fr.ID, this.mChannel);
+                IConfiguredLINFrame lf = mModel.CreateNodeFrameFilter(fr.ID, this.mChannel);
 
                 // Only the Tx frame with ID 61 and the Rx frame with ID 60 get the node's NAD,
                 // supplier and function data copied in.
                 if (61 == lf.LINFrameID)
                 {
-                    FilterMyConfigrationFrame(linEcu, lf);
+                    CopySlaveNodeConfiguration(linEcu, lf);
                 }
 
                 mConfiguredTxFramesList.Add(lf);
@@ -701,11 +696,11 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             foreach (IFrameOrPDU fr in linEcu.RxFrameOrPDUs)
             {
                 // since this filter was never set, add it as a new one
-                lf = mModel.CreateNodeFrameFilter(fr.ID, this.mChannel);
+                IConfiguredLINFrame lf = mModel.CreateNodeFrameFilter(fr.ID, this.mChannel);
 
                 if (60 == lf.LINFrameID)
                 {
-                    FilterMyConfigrationFrame(linEcu, lf);
+                    CopySlaveNodeConfiguration(linEcu, lf);
                 }
 
                 mConfiguredRxFramesList.Add(lf);
@@ -716,7 +711,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         /// Copies the slave node's initial and configured NAD, supplier ID and function ID into the
         /// frame filter; does nothing for a null argument or a node that is not a slave.
         /// </summary>
-        private static void FilterMyConfigrationFrame(INode linEcu, IConfiguredLINFrame configuredLinFrame)
+        private static void CopySlaveNodeConfiguration(INode linEcu, IConfiguredLINFrame configuredLinFrame)
         {
             if (null == linEcu || null == configuredLinFrame)
             {
@@ -792,21 +787,21 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             {
                 // An empty network name is passed, so a wildcard channel cannot be resolved by
                 // name; setting Channel afterwards rebuilds the frames for this filter's channel.
-                ECUFilter tempECU = new ECUFilter(this.Name, this.AliasDBName, "", this.mModel);
-                tempECU.Channel = this.Channel;
+                ECUFilter clone = new ECUFilter(this.Name, this.AliasDBName, "", this.mModel);
+                clone.Channel = this.Channel;
 
-                List<IFilterProperty> temp1 = tempECU.GetProperties();
-                List<IFilterProperty> temp2 = this.GetProperties();
+                List<IFilterProperty> cloneProperties = clone.GetProperties();
+                List<IFilterProperty> ownProperties = this.GetProperties();
 
                 // Properties are matched by name, so each one is copied only if the clone has a
                 // property with the same name.
-                foreach (IFilterProperty itemp1 in temp1)
+                foreach (IFilterProperty cloneProperty in cloneProperties)
                 {
-                    foreach (IFilterProperty itemp2 in temp2)
+                    foreach (IFilterProperty ownProperty in ownProperties)
                     {
-                        if (itemp1.Name == itemp2.Name)
+                        if (cloneProperty.Name == ownProperty.Name)
                         {
-                            itemp1.Value = itemp2.Value;
+                            cloneProperty.Value = ownProperty.Value;
 
                         }
                     }
@@ -814,15 +809,15 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 
                 // Enabled is set before Direction so that the direction change registers the right
                 // events on an enabled clone.
-                tempECU.Enabled = this.Enabled;
-                tempECU.Direction = this.Direction;
-                tempECU.IllegalResponse = this.IllegalResponse;
-                tempECU.NoResponse = this.NoResponse;
-                tempECU.CsError = this.CsError;
-                tempECU.ValidFrame = this.ValidFrame;
-                tempECU.UpdateData();
-                tempECU.SetOveriddenFrameFilters(mModel.ActiveFrameFilters);
-                return tempECU;
+                clone.Enabled = this.Enabled;
+                clone.Direction = this.Direction;
+                clone.IllegalResponse = this.IllegalResponse;
+                clone.NoResponse = this.NoResponse;
+                clone.CsError = this.CsError;
+                clone.ValidFrame = this.ValidFrame;
+                clone.UpdateData();
+                clone.SetOveriddenFrameFilters(mModel.ActiveFrameFilters);
+                return clone;
             }
             // Filters without a database connection cannot be cloned and yield null.
             return null;
@@ -865,11 +860,11 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                     else  // this is where we get over a mismatch between CAN db and CAPL - i.e. the application channel defined is none - so we loop over all LIN buses to find one matching the file name
                     {   // in this case the network we read matches always the network in the file but not necessarily also the network on the configured channel - this can be fixed later on in the serialization order but in this current context we don't know what channel was loaded later on (@compiletime)
                         IList<ILINBus> allLINBuses = dbLibMng.GetAllLINBuses();
-                        foreach (ILINBus e in allLINBuses)
+                        foreach (ILINBus linBus in allLINBuses)
                         {
-                            if (e.Database.DatabaseFile.Equals(mDataBaseFile) && linEcu == null)
+                            if (linBus.Database.DatabaseFile.Equals(mDataBaseFile) && linEcu == null)
                             {
-                                linNet = e.Database.DBNetwork;
+                                linNet = linBus.Database.DBNetwork;
                                 linEcu = linNet.Nodes.GetNodeByName(mName);
                                 mAliasDBName = dbLibMng.GetNetworkName(linNet); // load the network name again
                                 break;
@@ -988,10 +983,9 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             // in the frame rx/tx lists are identical to NDB
 
             // ids of tx frames
-            bool exists = false;
             foreach (IConfiguredLINFrame lf in mConfiguredTxFramesList)
             {
-                exists = false;
+                bool exists = false;
                 foreach (IFrameOrPDU fr in linEcu.TxFrameOrPDUs)
                 {
                     if (lf.LINFrameID == fr.ID)
@@ -1007,10 +1001,9 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                 }
             }
             // ids of rx frames
-            exists = false;
             foreach (IConfiguredLINFrame lf in mConfiguredRxFramesList)
             {
-                exists = false;
+                bool exists = false;
                 foreach (IFrameOrPDU fr in linEcu.RxFrameOrPDUs)
                 {
                     if (lf.LINFrameID == fr.ID)
@@ -1033,7 +1026,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         {
             // remove filter events. wrappers for CAPL functions on CANoe side that will be
             // removed regardless of the filter's value
-            Boolean backMEnabled = this.mEnabled;
+            Boolean wasEnabled = this.mEnabled;
             // Events are removed with the current lists before Destroy disposes the frames.
             this.Disable();
 
@@ -1056,7 +1049,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             // if filter was disabled before the UpdateDefaultRxTxLists,
             // then disable the filter (remove its events' wrappers,
             // so it doesn't change the filtering state)
-            if (!backMEnabled)
+            if (!wasEnabled)
             {
                 // The events of both directions were just added, so a filter that was disabled
                 // before has them removed again: the other direction's first, then its own.
@@ -1252,7 +1245,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                 this.AliasDBName = info.GetString("NetworkName");
                 // Only the saved state is read; no events are registered during deserialization.
                 mEnabled = (bool)info.GetValue("Enabled", typeof(bool));
-                mChannel = (uint)info.GetUInt32("Channel");
+                mChannel = info.GetUInt32("Channel");
                 mDirection = info.GetString("Direction");
 
                 mLastTRXDirection = new VDirection(mDirection);
@@ -1402,18 +1395,18 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             mFilterProperties.Add(ecuIllegalResp);
 
 
-            ECUFilterPropertyDatabase enumDbLin = new ECUFilterPropertyDatabase(this);
+            ECUFilterPropertyDatabase ecuDatabase = new ECUFilterPropertyDatabase(this);
             if (initProperties)
             {
-                this.InitEcuDBProperty(ref enumDbLin);
+                this.InitEcuDBProperty(ref ecuDatabase);
             }
-            mFilterProperties.Add(enumDbLin);
+            mFilterProperties.Add(ecuDatabase);
 
-            ECUFilterPropertyNodeName enumEcuNameProp = new ECUFilterPropertyNodeName(this);
-            mFilterProperties.Add(enumEcuNameProp);
+            ECUFilterPropertyNodeName ecuNodeName = new ECUFilterPropertyNodeName(this);
+            mFilterProperties.Add(ecuNodeName);
 
-            ECUFilterPropertyNodeAddress enumNodeAddress = new ECUFilterPropertyNodeAddress(this);
-            mFilterProperties.Add(enumNodeAddress);
+            ECUFilterPropertyNodeAddress ecuNodeAddress = new ECUFilterPropertyNodeAddress(this);
+            mFilterProperties.Add(ecuNodeAddress);
         }
 
         private void InitEcuDBProperty(ref ECUFilterPropertyDatabase ecuDBProperty)
@@ -1443,7 +1436,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             if ((mConfiguredTxFramesList != null && mConfiguredTxFramesList.Count > 0 &&
                 mConfiguredTxFramesList[0].CSError) ||
                 (mConfiguredRxFramesList != null && mConfiguredRxFramesList.Count > 0 &&
-                mConfiguredRxFramesList[0].CSError == true))
+                mConfiguredRxFramesList[0].CSError))
             {
                 ecuCSError.Value = new BoolType(eBoolType.Yes).ToString();
 
@@ -1458,7 +1451,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             if ((mConfiguredTxFramesList != null && mConfiguredTxFramesList.Count > 0 &&
                 mConfiguredTxFramesList[0].NoResponse) ||
                 (mConfiguredRxFramesList != null && mConfiguredRxFramesList.Count > 0 &&
-                mConfiguredRxFramesList[0].NoResponse == true))
+                mConfiguredRxFramesList[0].NoResponse))
             {
                 ecuNoResponse.Value = new BoolType(eBoolType.Yes).ToString();
 
@@ -1472,7 +1465,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         {
             if ((mConfiguredTxFramesList != null && mConfiguredTxFramesList.Count > 0 && mConfiguredTxFramesList[0].ValidFrame)
                 ||
-                (mConfiguredRxFramesList != null && mConfiguredRxFramesList.Count > 0 && mConfiguredRxFramesList[0].ValidFrame == true))
+                (mConfiguredRxFramesList != null && mConfiguredRxFramesList.Count > 0 && mConfiguredRxFramesList[0].ValidFrame))
             {
                 ecuValidFrameProp.Value = new BoolType(eBoolType.Yes).ToString();
             }
