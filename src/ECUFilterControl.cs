@@ -160,14 +160,13 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 
         public List<IConfiguredFilter> GetItems()
         {
-            List<IConfiguredFilter> list = new List<IConfiguredFilter>();
-            IConfiguredFilter filter;
+            List<IConfiguredFilter> items = new List<IConfiguredFilter>();
             foreach (object item in this.mBindingSourceECUs.List)
             {
-                filter = item as IConfiguredFilter;
-                list.Add(filter);
+                IConfiguredFilter filter = item as IConfiguredFilter;
+                items.Add(filter);
             }
-            return list;
+            return items;
         }
 
         /// <summary>
@@ -177,17 +176,16 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         /// </summary>
         public List<IConfiguredFilter> GetActiveItems()
         {
-            List<IConfiguredFilter> list = new List<IConfiguredFilter>();
-            IConfiguredECUFilter filter;
+            List<IConfiguredFilter> activeItems = new List<IConfiguredFilter>();
             foreach (object item in mBindingSourceECUs.List)
             {
-                filter = item as IConfiguredECUFilter;
+                IConfiguredECUFilter filter = item as IConfiguredECUFilter;
                 if (filter.DBConnectionExists)
                 {
-                    list.Add(filter);
+                    activeItems.Add(filter);
                 }
             }
-            return list;
+            return activeItems;
         }
 
         public List<IConfiguredFilter> GetSelectedItems()
@@ -240,7 +238,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         public string GetOverviewText()
         {
             try{
-                StringBuilder text = new StringBuilder();
+                StringBuilder overview = new StringBuilder();
                 List<string> groups = new List<string>();
                 List<uint> channels = new List<uint>();
 
@@ -292,20 +290,20 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                     // added.
                     line = line.TrimEnd();
                     line = line.TrimEnd(charsToTrim);
-                    text.Append(line);
-                    text.Append(");" + " ");
+                    overview.Append(line);
+                    overview.Append(");" + " ");
                 }
 
 
                 // delete unnecessary characters at the end
-                if (text.Length > 0)
+                if (overview.Length > 0)
                 {
                     // Every group appends "); ", so removing the last two characters strips only
                     // the final "; " and keeps the closing bracket.
-                    text.Length -= 2;
+                    overview.Length -= 2;
                 }
 
-                return text.ToString();
+                return overview.ToString();
             }catch(Exception ex)
             {
                 // The exception is shown to the user and then rethrown, so callers still see the
@@ -461,13 +459,12 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                         //DB_ObjectLost
                         if (!filter.DBConnectionExists)
                         {
-                            string portraitInfo = Vector.CANalyzer.LIN.FilterBlock.Strings.LFBStrings.STR_OBJECT_LOSTDBCONNECTION;
-                            e.Info = new ToolTipControlInfo(objectInfo, portraitInfo);
+                            string lostConnectionText = Vector.CANalyzer.LIN.FilterBlock.Strings.LFBStrings.STR_OBJECT_LOSTDBCONNECTION;
+                            e.Info = new ToolTipControlInfo(objectInfo, lostConnectionText);
                             return;
                         }
 
-                        string result = filter.Name; 
-                        e.Info = new ToolTipControlInfo(objectInfo, result);
+                        e.Info = new ToolTipControlInfo(objectInfo, filter.Name);
                     }
                 }
             }
@@ -709,11 +706,11 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         {
             this.mBindingSourceECUs.Add(data);
 
-            int count = this.mBindingSourceECUs.Count - 1;
-            this.mGridViewECUs.MakeRowVisible(this.mGridViewECUs.GetRowHandle(count), false);
+            int lastIndex = this.mBindingSourceECUs.Count - 1;
+            this.mGridViewECUs.MakeRowVisible(this.mGridViewECUs.GetRowHandle(lastIndex), false);
             this.mGridViewECUs.ClearSelection();
-            this.mGridViewECUs.SelectRow(this.mGridViewECUs.GetRowHandle(count));
-            this.mGridViewECUs.FocusedRowHandle = this.mGridViewECUs.GetRowHandle(count);
+            this.mGridViewECUs.SelectRow(this.mGridViewECUs.GetRowHandle(lastIndex));
+            this.mGridViewECUs.FocusedRowHandle = this.mGridViewECUs.GetRowHandle(lastIndex);
 
             this.UpdatePropertiesViewSelectedItem();
         }
@@ -967,11 +964,11 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 
         private void mGridViewECUProperties_FocusedRowChanged(object sender, DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventArgs e)
         {
-            IFilterProperty filter = GetPropertyByRowHandle(mGridViewECUProperties.FocusedRowHandle);
+            IFilterProperty property = GetPropertyByRowHandle(mGridViewECUProperties.FocusedRowHandle);
 
-            if (filter != null)
+            if (property != null)
             {
-                colValue.OptionsColumn.AllowFocus = !filter.ReadOnly;
+                colValue.OptionsColumn.AllowFocus = !property.ReadOnly;
             }
         }
 
