@@ -126,9 +126,9 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             try
             {
                 StringBuilder descriptions = new StringBuilder();
-                foreach ( Object obj in mBindingSourceEvents.List )
+                foreach ( Object item in mBindingSourceEvents.List )
                 {
-                    LINEventFilter eventFilter = obj as LINEventFilter;
+                    LINEventFilter eventFilter = item as LINEventFilter;
                     if ( mFilterBlockComponent.ApplicationInterface.ComponentConfiguration.FilterMode == OperationMode.PassFilter )
                     {
                         // In pass mode ignored filters also let events through, so they are listed
