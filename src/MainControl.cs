@@ -490,7 +490,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             // the Delete virtual key.
             if (m.Msg == 0x0100)
             {
-                if (m.WParam.ToInt32() == 46)
+                if (m.WParam.ToInt32() == (int)Keys.Delete)
                 {
                     IFilterControlView view = this.GetSelectedView();
                     if (view != null)
