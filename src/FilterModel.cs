@@ -136,10 +136,10 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             bool[] hasTypes = new bool[typeCnt];
             foreach (IConfiguredLINFilter filter in mFilterSet)
             {
-                LINEventFilter lINEventFilter = filter as LINEventFilter;
-                if (lINEventFilter != null)
+                LINEventFilter eventFilter = filter as LINEventFilter;
+                if (eventFilter != null)
                 {
-                    int type = (int)lINEventFilter.LINEventType;
+                    int type = (int)eventFilter.LINEventType;
                     if (type >= 0 && type < hasTypes.Length)
                     {
                         hasTypes[type] = true;
@@ -197,14 +197,14 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         /// <summary>
         /// Add new event filter
         /// </summary>
-        internal void AddEventFilter(LINEventFilter lINEventFilter)
+        internal void AddEventFilter(LINEventFilter eventFilter)
         {
-            mFilterSet.Add(lINEventFilter);
-            EnableFilter(lINEventFilter, lINEventFilter.EnabledEvFilter);
+            mFilterSet.Add(eventFilter);
+            EnableFilter(eventFilter, eventFilter.EnabledEvFilter);
             if (mFilterBlockComponent.Control != null &&
                 OnNewEventFilterCreated != null)
             {
-                OnNewEventFilterCreated(this, lINEventFilter);
+                OnNewEventFilterCreated(this, eventFilter);
             }
         }
 
@@ -306,7 +306,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         internal void CreateRawFrameFilter(uint linid,uint channel)
         {
             IConfiguredEvent evFilter = mFilterBlockComponent.ApplicationInterface.Application.
-                        ConfiguredEventFactory.CreateLINConfiguredFrame((uint)linid, channel);
+                        ConfiguredEventFactory.CreateLINConfiguredFrame(linid, channel);
             FrameFilter frameFilter = new FrameFilter(evFilter as IConfiguredLINFrame, this, true);
             frameFilter.Enable();
             AddFrameFilter(frameFilter);
@@ -354,10 +354,10 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             uint channel = uint.MaxValue;
             IConfiguredEvent evFilter = mFilterBlockComponent.ApplicationInterface.Application.
                         ConfiguredEventFactory.CreateLINConfiguredEvent((int)linEvent, channel);
-            LINEventFilter lINEventFilter = new LINEventFilter(evFilter as IConfiguredLINEvent, this);
-            lINEventFilter.Enable();
-            AddEventFilter(lINEventFilter);
-            return lINEventFilter;
+            LINEventFilter eventFilter = new LINEventFilter(evFilter as IConfiguredLINEvent, this);
+            eventFilter.Enable();
+            AddEventFilter(eventFilter);
+            return eventFilter;
         }
 
         #endregion
