@@ -12,7 +12,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
     /// Implementation of LIN error event filter
     /// </summary>
     [System.SerializableAttribute()]
-    [Versionable((ushort)1, (ushort)0, (ushort)0)]
+    [Versionable(1, 0, 0)]
     internal class LINEventFilter : IConfiguredLINEventFilter, ISerializable
     {
         private FilterModel mModel;
@@ -102,11 +102,11 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             if (isPassFilter)
             {
                 // In pass mode, Ignored behaves like Enabled, so the event passes.
-                return ((flag == ActivationFlag.Ignored) || (flag == ActivationFlag.Enabled)) ? true : false;
+                return ((flag == ActivationFlag.Ignored) || (flag == ActivationFlag.Enabled));
             }
 
             // In case of Filter the only false is 'Ignore'.
-            return ((flag == ActivationFlag.Ignored) || (flag == ActivationFlag.Disabled)) ? false : true;
+            return !((flag == ActivationFlag.Ignored) || (flag == ActivationFlag.Disabled));
         }
         /// <summary>
         /// Names
@@ -280,10 +280,10 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         {
             // Creates a separate configured event for the same type and channel, so the clone and
             // the original can be added to and removed from the checker independently.
-            IConfiguredEvent c = mModel.GetCANoeAppInterface().ConfiguredEventFactory.CreateLINConfiguredEvent((int)this.mLINFilterEventType, this.Channel);
+            IConfiguredEvent configuredEvent = mModel.GetCANoeAppInterface().ConfiguredEventFactory.CreateLINConfiguredEvent((int)this.mLINFilterEventType, this.Channel);
             // The copy starts not added to the checker. Assigning Enabled reports the activation
             // to the model through the setter.
-            return new LINEventFilter(c as IConfiguredLINEvent, mModel) { Enabled = this.Enabled };
+            return new LINEventFilter(configuredEvent as IConfiguredLINEvent, mModel) { Enabled = this.Enabled };
         }
 
         /// <summary>
