@@ -65,7 +65,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                 mFilterMode = value;
 
                 // unconfigured frames are blocked only in pass filter mode
-                mFilterBlockComponent.ApplicationInterface.Hook.BlockUnconfigured = (mFilterMode == OperationMode.PassFilter) ? true : false;
+                mFilterBlockComponent.ApplicationInterface.Hook.BlockUnconfigured = (mFilterMode == OperationMode.PassFilter);
 
                 if (OnFilterSettingsChanged != null)
                 {
@@ -222,7 +222,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         {
             // Pushes the stored mode and enabled flag to the hook, because deserialization sets
             // the fields without going through the property setters.
-            mFilterBlockComponent.ApplicationInterface.Hook.BlockUnconfigured = (mFilterMode == OperationMode.PassFilter) ? true : false;
+            mFilterBlockComponent.ApplicationInterface.Hook.BlockUnconfigured = (mFilterMode == OperationMode.PassFilter);
             mFilterBlockComponent.ApplicationInterface.Hook.BlockEnabled = mFilterEnabled;
         } //Activate()
         #endregion //controlling
