@@ -32,10 +32,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             mOwner = owner;
             mReadOnly = true;
 
-            if( myApp != null )
-                mApp = myApp;
-            else
-                mApp = null;
+            mApp = myApp;
         }
 
         public override string Name
@@ -55,7 +52,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         }
     }
 
-    // education: LIN-ID
+    // property: LIN-ID
     internal class FrameFilterPropertyID : FrameFilterProperty
     {
         public FrameFilterPropertyID( IConfiguredFrameFilter owner, Vector.CANalyzer.IApplication app )
@@ -90,7 +87,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         }
     }
 
-    // education: filter is enabled / disabled
+    // property: filter is enabled / disabled
     internal class FrameFilterPropertyEnabled : FrameFilterProperty
     {
         public FrameFilterPropertyEnabled( IConfiguredFrameFilter owner, Vector.CANalyzer.IApplication app )
@@ -119,7 +116,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         }
     }
 
-    // education: channel
+    // property: channel
     internal class FrameFilterPropertyChannel : FrameFilterProperty
     {
         public FrameFilterPropertyChannel( IConfiguredFrameFilter owner, Vector.CANalyzer.IApplication app )
@@ -152,7 +149,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         }
     }
 
-    // education: database
+    // property: database
     internal class FrameFilterPropertyDatabase : FrameFilterProperty
     {
         public FrameFilterPropertyDatabase( IConfiguredFrameFilter owner, Vector.CANalyzer.IApplication app )
@@ -178,7 +175,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         }
     }
 
-    // education: frame name
+    // property: frame name
     internal class FrameFilterPropertyName : FrameFilterProperty
     {
         public FrameFilterPropertyName( IConfiguredFrameFilter owner, Vector.CANalyzer.IApplication app )
@@ -200,7 +197,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         }
     }
 
-    // education: publisher
+    // property: publisher
     internal class FramePropertyPublisher : FrameFilterProperty
     {
         public FramePropertyPublisher( IConfiguredFrameFilter owner, Vector.CANalyzer.IApplication app )
@@ -221,7 +218,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         }
     }
 
-    // education: frame length
+    // property: frame length
     internal class FramePropertyLength : FrameFilterProperty
     {
         public FramePropertyLength( IConfiguredFrameFilter owner, Vector.CANalyzer.IApplication app )
@@ -268,7 +265,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         }
     }
 
-    // education: frame type
+    // property: frame type
     internal class FramePropertyFrameType : FrameFilterProperty
     {
         public FramePropertyFrameType( IConfiguredFrameFilter owner, Vector.CANalyzer.IApplication app )
@@ -319,7 +316,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         }
     }
 
-    // education: valid frame filter
+    // property: valid frame filter
     internal class FramePropertyValidFrame : FrameFilterProperty
     {
         public FramePropertyValidFrame( IConfiguredFrameFilter owner, Vector.CANalyzer.IApplication app )
@@ -354,7 +351,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         }
     }
 
-    // education: no response filter
+    // property: no response filter
     internal class FramePropertyNoResponse : FrameFilterProperty
     {
         public FramePropertyNoResponse( IConfiguredFrameFilter owner, Vector.CANalyzer.IApplication app )
@@ -385,7 +382,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         }
     }
 
-    // education: checksum error filter
+    // property: checksum error filter
     internal class FramePropertyCSError : FrameFilterProperty
     {
         public FramePropertyCSError( IConfiguredFrameFilter owner, Vector.CANalyzer.IApplication app )
@@ -416,7 +413,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
         }
     }
 
-    // education: illegal response filter
+    // property: illegal response filter
     internal class FramePropertyIllegalResponse : FrameFilterProperty
     {
         public FramePropertyIllegalResponse( IConfiguredFrameFilter owner, Vector.CANalyzer.IApplication app )
