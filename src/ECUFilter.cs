@@ -20,7 +20,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
     /// will be represented as a single message filter).
     /// </summary>
     [Serializable()]
-    [Versionable((ushort)1, (ushort)0, (ushort)0)]
+    [Versionable(1, 0, 0)]
     class ECUFilter : IConfiguredECUFilter, IConfiguredLINFilter, IConfiguredFilter, ISerializable
     {
         /*-----members--------------*/

@@ -291,7 +291,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
                     line = line.TrimEnd();
                     line = line.TrimEnd(charsToTrim);
                     overview.Append(line);
-                    overview.Append(");" + " ");
+                    overview.Append("); ");
                 }
 
 
