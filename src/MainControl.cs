@@ -119,7 +119,7 @@ namespace Vector.CANalyzer.LIN.FilterBlock
             // it sits next to its label whatever order the designer left it in.
             mToolStrip.Items.Insert(3, mFilterTypeToolStripComboBox);
             // Index 0 is always Pass and 1 is always Block, matching the insert order above; the
-            // handler at 345 relies on the same mapping.
+            // SelectedIndexChanged handler relies on the same mapping.
             mFilterTypeToolStripComboBox.ComboBoxExControl.SelectedIndex = mFilterBlockComponent.ComponentConfiguration.FilterMode == OperationMode.PassFilter ? 0 : 1;
 
             mTabControl.SelectedIndex = mFilterBlockComponent.ComponentConfiguration.VisibleTab;

@@ -101,10 +101,10 @@ namespace Vector.CANalyzer.LIN.FilterBlock
 
         private List<IMenuCommand> mDropDownCommands;
 
-        public DropDownMenuItemBuilder(IMenuCommand cmd, List<IMenuCommand> dropDowmComnads)
+        public DropDownMenuItemBuilder(IMenuCommand cmd, List<IMenuCommand> dropDownCommands)
         {
             mCommand = cmd;
-            mDropDownCommands = dropDowmComnads;
+            mDropDownCommands = dropDownCommands;
         }
 
         public ToolStripItem CreateMenuItem()
